@@ -52,7 +52,7 @@ public class AIEnemies : MonoBehaviour {
 			if (charSpec != null && procesamientoActivado) {
 				if (!charSpec.playerMuerto) {
 					if (basicAtack.objetivo == null) {
-						if(playerFueraRango && animationController.ReadState() == AnimationController.Estados.idle){
+						if(playerFueraRango && animationController.ReadState() == AnimationController.Estados.stand){
 							if(PhotonNetwork.isMasterClient || !PhotonNetwork.connected){
 								PhotonNetwork.Destroy(transform.parent.gameObject);
 							}else{
@@ -115,7 +115,7 @@ public class AIEnemies : MonoBehaviour {
 							habilidadesMethods.StartCoroutine (charSpec.habilidades [i].metodoAccion, charInvo.mainPlayer);
 						}
 						if (charSpec.habilidades [i].onlyEnemyEffect >= 0) {
-							if (charSpec.habilidades [i].emisorEfecto == EffectsControl.Effects.emisoresEfecto.self) {
+							if (charSpec.habilidades [i].emisorEfecto == EffectsControl.Effects.emisoresEfecto.beneficio) {
 								GenerarEfecto (charInvo.gameObject, charSpec.habilidades [i].onlyEnemyEffect);
 							} else if (charSpec.habilidades [i].emisorEfecto == EffectsControl.Effects.emisoresEfecto.perjuicio) {
 								GenerarEfecto (basicAtack.objetivo, charSpec.habilidades [i].onlyEnemyEffect);
@@ -232,7 +232,7 @@ public class AIEnemies : MonoBehaviour {
 	
 	private void PasearSinObjetivo () {
 		if (charSpec.pasearSinObjetivo) {
-			if (tempTiempoPaseo >= tiempoPaseo && animationController.ReadState() == AnimationController.Estados.idle) {
+			if (tempTiempoPaseo >= tiempoPaseo && animationController.ReadState() == AnimationController.Estados.stand) {
 				movement.transformMovement = new Vector3 (CRandom.Range (posicionInicial.x - maxMovementPaseo, posicionInicial.x + maxMovementPaseo), transform.position.y, CRandom.Range (posicionInicial.z - maxMovementPaseo, posicionInicial.z + maxMovementPaseo));
 				charSpec.velocidadMovimiento = velocidadMovInicial / 2;
 				animationController.ChangeState (AnimationController.Estados.walk);

@@ -10,7 +10,7 @@ public class MainInterface : MonoBehaviour {
 	private CharInvo charInvo;
 	private CharSpec charSpec;
 	private CharEffects charEffects;
-	private HabilidadesMethods habilidadesMethods;
+	private EnemySpells habilidadesMethods;
 	public RecursosInterfaz recursosInterfaz;
 	private BasicAtack basicAtack;
 
@@ -180,7 +180,7 @@ public class MainInterface : MonoBehaviour {
 			{
 				charEffects = charInvo.mainPlayer.GetComponent<CharEffects>();
 				charSpec = charInvo.mainPlayer.GetComponent<CharSpec>();
-				habilidadesMethods = transform.parent.FindChild("HabilidadesMethods").GetComponent<HabilidadesMethods>();
+				habilidadesMethods = transform.parent.FindChild("HabilidadesMethods").GetComponent<EnemySpells>();
 				basicAtack = charInvo.mainPlayer.GetComponent<BasicAtack>();
 			}
 			if(charInvo.playerEsencial)
@@ -201,7 +201,7 @@ public class MainInterface : MonoBehaviour {
 					}
 					if(habilidadesMethods == null)
 					{
-						transform.parent.FindChild("HabilidadesMethods").GetComponent<HabilidadesMethods>();
+						transform.parent.FindChild("HabilidadesMethods").GetComponent<EnemySpells>();
 					}
 					if(basicAtack == null && charInvo.mainPlayer != null)
 					{
@@ -1089,7 +1089,7 @@ public class MainInterface : MonoBehaviour {
 					{
 						bool dentroRango = false;
 						
-						if(basicAtack.objetivo != null && HabilidadesMethods.IsInMeleeRangeOf(this.transform.parent.gameObject.transform, basicAtack.objetivo.transform, charSpec.habilidades[i].rangoHabilidad))
+						if(basicAtack.objetivo != null && EnemySpells.IsInMeleeRangeOf(this.transform.parent.gameObject.transform, basicAtack.objetivo.transform, charSpec.habilidades[i].rangoHabilidad))
 						{
 							dentroRango = true;
 						}

@@ -204,7 +204,7 @@ public class PlayerWindow : Windows {
         // The icon position is computed from the copy before any growth below.
         GUI.DrawTexture(HerramientasSistema.SumarRectas(size_rect_tmp, itemDetailsRect), (Texture)items_in_show_details.itemImage);
         // Potions always show an effect line. effectNumber indexes effectsControl.effects.
-        if (items_in_show_details.objetoConEfecto || items_in_show_details.itemType == ItemsControl.Items.TipoItem.potion) {
+        if (items_in_show_details.objetoConEfecto || items_in_show_details.itemType == ItemsControl.Items.ItemType.consumible) {
             GUI.Label(HerramientasSistema.SumarRectas(size_rect_tmp, rectaPosicionEfectoItem), "USE: " + effectsControl.effects[items_in_show_details.effectNumber].description, "effectCampeonWindow");
         }
         else {

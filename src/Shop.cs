@@ -185,10 +185,10 @@ public class Shop : Windows
                     {
 						SoundManager.PlaySFX(SoundManager.Load("UI Animate Hi-Pitch Appear (stereo)"),1f);
 						float renueve_sell_item_here = ItemsControl.renueve_sell_item;
-						// Only consumableBuff items use ItemsControl.renueve_sell_item. All others
+						// Only consumable items use ItemsControl.renueve_sell_item. All others
 						// sell for 0.01 of the price. For example, price 500 gives 5 coins, and
 						// the int cast truncates, so a price under 100 gives 0.
-						if(items_in_show[i].itemType != ItemsControl.itemType.consumableBuff)renueve_sell_item_here = 0.01f;
+						if(items_in_show[i].itemType != ItemsControl.Items.ItemType.consumible)renueve_sell_item_here = 0.01f;
 						// The alert gets this object, the method name "SellItemShop" and the index
 						// i into items_in_inventory. The index is only valid until the list is
 						// rebuilt.
@@ -290,7 +290,7 @@ public class Shop : Windows
 		GUI.DrawTexture (HerramientasSistema.SumarRectas(rectaSummed,itemDetailsRect),items_in_shop[itemInDetails].itemImage);
 		
 		// Efecto label
-		if(items_in_shop[itemInDetails].objetoConEfecto || items_in_shop[itemInDetails].itemType == ItemsControl.itemType.consumableBuff)
+		if(items_in_shop[itemInDetails].objetoConEfecto || items_in_shop[itemInDetails].itemType == ItemsControl.Items.ItemType.consumible)
 		{							
 			GUI.Label (HerramientasSistema.SumarRectas(rectaSummed,rectaPosicionEfectoItem),"USE: "+effectsControl.effects[items_in_shop[itemInDetails].effectNumber].description, "effectCampeonWindow");
 		}else

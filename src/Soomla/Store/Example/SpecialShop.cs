@@ -509,7 +509,7 @@ namespace Soomla.Store.Example{
 				GUI.Label(HerramientasSistema.SumarRectas(titleDetailsRect, buttonRect), "Item Level: " + ItemsControl.instance.items[items_in_shop[itemInDetails].idItemToBuy].nivelItem, "RightTextMissions");
 
 				//Efecto
-				if(ItemsControl.instance.items[items_in_shop[itemInDetails].idItemToBuy].objetoConEfecto || ItemsControl.instance.items[items_in_shop[itemInDetails].idItemToBuy].itemType == ItemsControl.Items.ItemType.hechizo)
+				if(ItemsControl.instance.items[items_in_shop[itemInDetails].idItemToBuy].objetoConEfecto || ItemsControl.instance.items[items_in_shop[itemInDetails].idItemToBuy].itemType == ItemsControl.Items.ItemType.consumible)
 					GUI.Label(HerramientasSistema.SumarRectas(itemPos, rectaPosicionEfectoItem), "USE: " + effectsControl.effects[ItemsControl.instance.items[items_in_shop[itemInDetails].idItemToBuy].effectNumber].description, "effectCampeonWindow");
 				else
 					itemPos = HerramientasSistema.SumarRectas(itemPos, new Rect (0f, 0f, 0f, 28f));
