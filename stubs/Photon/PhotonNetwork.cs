@@ -251,7 +251,7 @@ public static class PhotonNetwork {
 	static void Encolar(Action respuesta) {
 		pendientes.Add(respuesta);
 		if (procesador == null) {
-			GameObject objeto = new GameObject("PhotonMono");
+			GameObject objeto = new GameObject("RedPhoton");
 			UnityEngine.Object.DontDestroyOnLoad(objeto);
 			procesador = objeto.AddComponent<Photon.ProcesadorRed>();
 		}
