@@ -6,10 +6,16 @@ public static partial class Escenas {
 
 	public static void Registrar() {
 		Engine.RegisterScene("Logo", Logo);
+		Engine.RegisterScene("LoginAccount", Login);
+		Engine.RegisterScene("WORLD-Ciudadela", Mundo);
 	}
 
 	static void Logo() {
 		var logo = new GameObject("Logo");
 		logo.AddComponent<LogoZalreren>().TiempoEstancia = 1f;
+	}
+
+	static void Mundo() {
+		new GameObject("GameLogic").AddComponent<GameLogic>();
 	}
 }

@@ -183,24 +183,26 @@ namespace UnityEngine {
 		}
 
 		public static string TextField(Rect position, string text) { return TextField(position, text, skin.textField); }
-		public static string TextField(Rect position, string text, GUIStyle style) { return Campo(position, text, style, text); }
+		public static string TextField(Rect position, string text, GUIStyle style) { return Campo(position, text, style, null); }
 		public static string PasswordField(Rect position, string password, char maskChar) { return PasswordField(position, password, maskChar, skin.textField); }
 		public static string PasswordField(Rect position, string password, char maskChar, GUIStyle style) {
-			return Campo(position, password, style, new string(maskChar, (password ?? "").Length));
+			return Campo(position, password, style, maskChar);
 		}
 
 		// A click inside a text field focuses it; text the host types goes into the focused field.
-		static string Campo(Rect position, string valor, GUIStyle style, string mostrado) {
+		static string Campo(Rect position, string valor, GUIStyle style, char? mascara) {
 			int id = campoActual++;
-			var r = Anotar("Field", position, mostrado, style);
-			if (Pulsado(r)) campoEnfocado = id;
+			var e = new GUIElement { kind = "Field", rect = EnPantalla(position), style = style?.name, enabled = enabled };
+			pase.Add(e);
+			if (Pulsado(e.rect)) campoEnfocado = id;
 			if (id == campoEnfocado) {
-				pase[pase.Count - 1].kind = "Field*";
+				e.kind = "Field*";
 				if (texto != null) {
 					valor = (valor ?? "") + texto;
 					texto = null;
 				}
 			}
+			e.text = mascara == null ? valor : new string(mascara.Value, (valor ?? "").Length);
 			return valor;
 		}
 	}
