@@ -15,7 +15,4 @@ public static partial class Escenas {
 		logo.AddComponent<LogoZalreren>().TiempoEstancia = 1f;
 	}
 
-	static void Mundo() {
-		new GameObject("GameLogic").AddComponent<GameLogic>();
-	}
 }

@@ -152,16 +152,11 @@ public class CharSpec : MonoBehaviour {
 		if (playerMuerto) {
 			return;
 		}
-		//Regeneracion por segundo, sin pasar del maximo
-		if (vidaActual < vidaTotal) {
-			vidaActual = Mathf.Min(vidaActual + regVida * Time.deltaTime, vidaTotal);
-		}
-		if (mana > 0 && manaActual < mana) {
-			manaActual = Mathf.Min(manaActual + regMana * Time.deltaTime, mana);
-		}
-		if (energia > 0 && energiaActual < energia) {
-			energiaActual = Mathf.Min(energiaActual + regEnergia * Time.deltaTime, energia);
-		}
+		//Regeneracion por segundo; nada pasa de su maximo, tampoco lo ganado por otras vias
+		vidaActual = Mathf.Min(vidaActual + regVida * Time.deltaTime, vidaTotal);
+		manaActual = Mathf.Min(manaActual + regMana * Time.deltaTime, mana);
+		energiaActual = Mathf.Min(energiaActual + regEnergia * Time.deltaTime, energia);
+		furiaActual = Mathf.Min(furiaActual, furia);
 
 		// A skill in cooldown counts its seconds in durActualHabilidad and is ready again once
 		// they reach tiempoReespawn.

@@ -213,6 +213,7 @@ namespace UnityEngine {
 					b.iniciado = true;
 					Mensajes.Llamar(b, "Start", null, false);
 				}
+			Disparadores();
 			foreach (var b in Comportamientos())
 				if (b.iniciado && b.enabled && !b.destruido && b.go.activeInHierarchy) Mensajes.Llamar(b, "Update", null, false);
 
@@ -224,8 +225,6 @@ namespace UnityEngine {
 					}
 					if (c.terminada) b.corutinas.Remove(c);
 				}
-
-			Disparadores();
 
 			GUI.EmpezarPase(clickPendiente, textoPendiente);
 			clickPendiente = null;

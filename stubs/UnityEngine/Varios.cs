@@ -81,7 +81,10 @@ namespace UnityEngine {
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-		public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
+		public static void LogException(Exception e) {
+			string donde = e.StackTrace?.Split('\n')[0].Trim() ?? "";
+			Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + " " + donde);
+		}
 	}
 
 	public partial class AudioClip : Object { }
@@ -116,8 +119,10 @@ namespace UnityEngine {
 				return e;
 			}
 		}
+		// A clip that is already playing is not rewound, as in Unity.
 		public bool Play(string animation) {
 			if (!estados.ContainsKey(animation)) return false;
+			if (actual == animation && isPlaying) return true;
 			actual = animation;
 			modoActual = wrapMode;
 			inicio = Time.time;
