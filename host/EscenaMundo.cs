@@ -8,7 +8,8 @@ public static partial class Escenas {
 	static void Mundo() {
 		Base();
 		var jugador = Jugador();
-		MundoCiudadela(jugador);
+		MundoNPC(jugador);
+		MundoEnemigos(jugador);
 	}
 
 	// The scene objects every playable scene holds.
@@ -75,13 +76,12 @@ public static partial class Escenas {
 
 	// Each part fills its inspector values in its own file.
 	static partial void BaseCombate();
+	static EffectsControl.Effects[] Efectos() { var e = new EffectsControl.Effects[0]; EfectosCombate(ref e); return e; }
+	static partial void EfectosCombate(ref EffectsControl.Effects[] efectos);
 	static partial void JugadorCombate(GameObject jugador, CharInvo charInvo, GameObject modelo);
-	static partial void MundoCiudadela(GameObject jugador);
+	static partial void MundoNPC(GameObject jugador);
+	static partial void MundoEnemigos(GameObject jugador);
 	static partial void VentanasInterfaz(GameObject gui);
 	static partial void VentanasOnline(GameObject gui);
 	static partial void VentanaTiendaHeroes(GameObject gui);
-
-	static EffectsControl.Effects[] Efectos() {
-		return new EffectsControl.Effects[0];
-	}
 }
