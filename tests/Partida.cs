@@ -13,10 +13,13 @@ using UnityEngine;
 public static class Partida {
 	public static Servidor servidor;
 	public static string datos;
+	/// <summary>Every text drawn while Hasta ran, since the game started.</summary>
+	public static readonly System.Collections.Generic.HashSet<string> vistos = new System.Collections.Generic.HashSet<string>();
 
 	public static void Nueva(Action<JsonNode> cambiarDatos = null) {
 		servidor?.Stop();
 		ReiniciarEstaticos();
+		vistos.Clear();
 		string carpeta = Path.Combine(Path.GetTempPath(), "partida-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(carpeta);
 		datos = Path.Combine(carpeta, "datos.json");
@@ -33,7 +36,11 @@ public static class Partida {
 
 	/// <summary>The account's row in a table of the server's data file, as stored now.</summary>
 	public static string Fila(string usuario, string tabla, string id) {
-		var json = JsonNode.Parse(File.ReadAllText(datos));
+		JsonNode json = null;
+		// The server may be writing the file at this moment.
+		for (int i = 0; json == null; i++) {
+			try { json = JsonNode.Parse(File.ReadAllText(datos)); } catch (Exception) when (i < 50) { System.Threading.Thread.Sleep(10); }
+		}
 		var cuenta = json["cuentas"].AsArray().First(c => (string)c["usuario"] == usuario);
 		return (string)cuenta["tablas"][tabla][id];
 	}
@@ -54,6 +61,7 @@ public static class Partida {
 		for (float t = 0; t < segundos; t += Engine.Paso) {
 			if (condicion()) return;
 			Engine.Frame();
+			foreach (var d in GUI.drawn) if (d.text != null) vistos.Add(d.text);
 		}
 		throw new TimeoutException("Not reached in " + segundos + " s. Screen:\n" + Engine.Screen());
 	}
