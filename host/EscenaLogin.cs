@@ -137,9 +137,11 @@ public static partial class Escenas {
 			Objeto("Iron Helmet", "Helmet", "A plain iron helmet.", ItemsControl.Items.ItemType.casco, 300, 1, 1, "helmetIron", false, -1),
 			Objeto("Long Sword", "Sword", "A sharp long sword.", ItemsControl.Items.ItemType.armaPrincipal, 500, 3, 1, "swordLong", false, -1),
 			Objeto("Goblin Ear", "Ear", "Proof of a goblin hunt.", ItemsControl.Items.ItemType.miscelaneo, 10, 1, 20, "goblinEar", false, -1),
+			Objeto("Leather Cap", "Cap", "A light leather cap.", ItemsControl.Items.ItemType.casco, 120, 1, 1, "capLeather", false, -1),
 		};
 		items[2].itemEquipable = true; items[2].armadura = 15f; items[2].vida = 50f;
 		items[3].itemEquipable = true; items[3].ataque = 12f; items[3].golpeCritico = 5f;
+		items[5].itemEquipable = true; items[5].armadura = 6f;
 		items[1].asignedMissions = new int[0];
 		items[0].asignedMissions = new[] { 1 };
 		for (int i = 0; i < items.Length; i++) items[i].idUnico = i;

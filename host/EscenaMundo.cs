@@ -30,7 +30,7 @@ public static partial class Escenas {
 
 	/// <summary>The player: root with CharInvo, its model, its GUI with the windows, sound and skills.</summary>
 	static GameObject Jugador() {
-		var jugador = new GameObject("MainPlayer") { tag = "Player" };
+		var jugador = new GameObject("MainPlayer") { tag = "MainPlayer" };
 		jugador.AddComponent<PhotonView>();
 		var charInvo = jugador.AddComponent<CharInvo>();
 

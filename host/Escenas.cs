@@ -8,6 +8,7 @@ public static partial class Escenas {
 		Engine.RegisterScene("Logo", Logo);
 		Engine.RegisterScene("LoginAccount", Login);
 		Engine.RegisterScene("WORLD-Ciudadela", Mundo);
+		RegistrarOnline();
 	}
 
 	static void Logo() {

@@ -809,9 +809,9 @@ public class ArenaWindow : Windows
             // ConnectServer turns on automaticallySyncScene.
             PhotonNetwork.LoadLevel(this.arenas[arenaSeleccionada].sceneName);
         }
-        // This is reset even for a stale ticket, so the next time the room fills in MyOnGUI a new
-        // countdown can start.
-        this.partidaEmpezando = false;
+        // The latest ticket resets it, so the next time the room fills in MyOnGUI a new countdown
+        // can start; a stale one leaves the newer countdown running.
+        if (rutinaNumber == this.rutinaEmpezarPartida) this.partidaEmpezando = false;
         yield break;
     }
 

@@ -142,6 +142,11 @@ public class CharSpec : MonoBehaviour {
 	}
 
 	void Start () {
+		// The local player carries the stats of the items it has equipped.
+		CharInvo charInvo = transform.parent.GetComponent<CharInvo>();
+		if (charInvo != null && charInvo.playerEsencial && ItemsControl.instance != null) {
+			ItemsControl.instance.IniciarItemsEquipados(this);
+		}
 		// Every character starts full; fury starts empty and is won by hitting.
 		vidaActual = vidaTotal;
 		manaActual = mana;

@@ -962,7 +962,7 @@ public class DungeonWindow : Windows {
             PhotonNetwork.LoadLevel(dungeons[dungeonseleccionada].sceneName);
         }
 
-        partidaEmpezando = false;
+        if (rutinaNumber == rutinaEmpezarPartida) partidaEmpezando = false;
     }
 
     bool partidaEmpezando;

@@ -19,17 +19,17 @@ public class NPCController : MonoBehaviour {
 	public bool activeMenu = false;
 
 	[HideInInspector]
-	public Rect rectaBakcground = new Rect(390f, 170f, 500f, 400f);
+	public Rect rectaBakcground = new Rect(390f, 150f, 500f, 470f);
 	[HideInInspector]
-	public Rect rectaNombre = new Rect(410f, 180f, 400f, 50f);
+	public Rect rectaNombre = new Rect(410f, 160f, 400f, 50f);
 	[HideInInspector]
-	public Rect rectaTexto = new Rect(410f, 240f, 460f, 140f);
+	public Rect rectaTexto = new Rect(410f, 220f, 460f, 140f);
 	[HideInInspector]
-	public Rect rectaBoton = new Rect(530f, 395f, 220f, 45f);
+	public Rect rectaBoton = new Rect(530f, 375f, 220f, 45f);
 	[HideInInspector]
 	public float separacionBotones = 55f;
 	[HideInInspector]
-	public Rect rectaCerrar = new Rect(810f, 175f, 70f, 70f);
+	public Rect rectaCerrar = new Rect(810f, 155f, 70f, 70f);
 
 	bool enConversacion = false;       //desde que se toca hasta que se cierra su ventana o la tienda/misiones
 	bool esperandoVentana = false;     //la tienda o las misiones están abiertas por este NPC

@@ -11,12 +11,26 @@ public static class PhotonNetwork {
 	public static bool autoCleanUpPlayerObjects = true;
 	public static NetworkingPeer networkingPeer = new NetworkingPeer();
 
+	// The server's state. The objects are made on first use, so putting these fields back to
+	// their start values (as Reset does, and as the tests do between games) gives a new server.
 	static PeerState estado = PeerState.PeerCreated;
 	static Room sala;
-	static PhotonPlayer jugadorLocal = new PhotonPlayer(null);
-	static readonly List<Room> salas = new List<Room>();
-	static readonly List<Action> pendientes = new List<Action>();
+	static PhotonPlayer local;
+	static List<Room> listaSalas;
+	static List<Action> listaPendientes;
 	static Photon.ProcesadorRed procesador;
+
+	static PhotonPlayer jugadorLocal {
+		get { return local ?? (local = new PhotonPlayer(null)); }
+	}
+
+	static List<Room> salas {
+		get { return listaSalas ?? (listaSalas = new List<Room>()); }
+	}
+
+	static List<Action> pendientes {
+		get { return listaPendientes ?? (listaPendientes = new List<Action>()); }
+	}
 
 	public static PeerState connectionStateDetailed {
 		get { return estado; }
@@ -314,9 +328,9 @@ public static class PhotonNetwork {
 	public static void Reset() {
 		estado = PeerState.PeerCreated;
 		sala = null;
-		jugadorLocal = new PhotonPlayer(null);
-		salas.Clear();
-		pendientes.Clear();
+		local = null;
+		listaSalas = null;
+		listaPendientes = null;
 		automaticallySyncScene = false;
 		autoCleanUpPlayerObjects = true;
 		if (procesador != null) {

@@ -15,8 +15,14 @@ public class PhotonView : UnityEngine.MonoBehaviour {
 	public bool isMine = true;
 	public object[] instantiationData;
 
-	static readonly Dictionary<int, PhotonView> vistas = new Dictionary<int, PhotonView>();
+	// Live views by id; made on first use, so putting the fields back to their start values
+	// forgets them all.
+	static Dictionary<int, PhotonView> mapa;
 	static int ultimoID;
+
+	static Dictionary<int, PhotonView> vistas {
+		get { return mapa ?? (mapa = new Dictionary<int, PhotonView>()); }
+	}
 
 	void Awake() {
 		Registrar();
@@ -50,7 +56,7 @@ public class PhotonView : UnityEngine.MonoBehaviour {
 	}
 
 	internal static void Olvidar() {
-		vistas.Clear();
+		mapa = null;
 		ultimoID = 0;
 	}
 

@@ -104,10 +104,11 @@ namespace UnityEngine {
 
 	/// <summary>Plays clips by name on the simulated clock; nothing is drawn.</summary>
 	public partial class Animation : Behaviour {
-		public WrapMode wrapMode = WrapMode.Default;
 		readonly Dictionary<string, AnimationState> estados = new Dictionary<string, AnimationState>();
 		string actual;
-		WrapMode modoActual;
+		WrapMode modo = WrapMode.Default, modoActual;
+		// As in Unity, a new wrap mode reaches the clip already playing too.
+		public WrapMode wrapMode { get { return modo; } set { modo = modoActual = value; } }
 		float inicio;
 
 		public void AddClip(AnimationClip clip, string newName) {
