@@ -27,7 +27,8 @@ public class CharSpec : MonoBehaviour {
 		public string description = string.Empty;
 		public AdvancedGUIAtlas.AtlasNames image;
 		/// <summary>
-		/// Name of the coroutine started on EnemySpells or HabilidadesMethods. Empty means none.
+		/// Name of the coroutine started on the EnemySpells of the character's HabilidadesMethods
+		/// child. Empty means none.
 		/// </summary>
 		public string metodoAccion = string.Empty;
 		public Casteos casteo;

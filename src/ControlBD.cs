@@ -29,7 +29,6 @@ public class ControlBD : MonoBehaviour {
 	/// Base address of the server, from the SERVIDOR_URL setting.
 	/// </summary>
 	public static string urlServidor = string.Empty;
-	const string urlPorDefecto = "http://127.0.0.1:8080/";
 
 	void Awake () {
 		// Only the first instance stays and it lives through scene loads, as every scene talks to
@@ -48,14 +47,7 @@ public class ControlBD : MonoBehaviour {
 	/// Called when the server gives a reply nobody understands.
 	/// </summary>
 	public static void UpdateUrlServer () {
-		string url = Environment.GetEnvironmentVariable("SERVIDOR_URL");
-		if (string.IsNullOrEmpty(url)) {
-			url = urlPorDefecto;
-		}
-		if (!url.EndsWith("/")) {
-			url = url + "/";
-		}
-		urlServidor = url;
+		urlServidor = Environment.GetEnvironmentVariable("SERVIDOR_URL");
 	}
 
 	/// <summary>
@@ -142,8 +134,7 @@ public class ControlBD : MonoBehaviour {
 		WWWForm formulario = new WWWForm();
 		formulario.AddField("idUnico", idUnico);
 		formulario.AddField("payment", payment);
-		GameObject tienda = (GUIController.heroShop != null) ? GUIController.heroShop.gameObject : null;
-		StartCoroutine(Enviar("paypalPayment.php", formulario, tienda, "PaypalPaymentSearch", false));
+		StartCoroutine(Enviar("paypalPayment.php", formulario, GUIController.heroShop.gameObject, "PaypalPaymentSearch", false));
 	}
 
 	/// <summary>

@@ -19,13 +19,8 @@ public class EffectsCamera : MonoBehaviour {
 	/// </summary>
 	public void ActivarEfecto(string efecto, float duracion, bool permanente) {
 		if(efectosDisponibles) {
-			Transform efectoCamara = transform.FindChild(efecto);
-			if(efectoCamara != null) {
-				efectoCamara.gameObject.SetActive(true);
-				finEfectos[efecto] = permanente ? float.MaxValue : Time.time + duracion;
-			} else {
-				Debug.LogWarning("No existe el efecto de camara " + efecto);
-			}
+			transform.FindChild(efecto).gameObject.SetActive(true);
+			finEfectos[efecto] = permanente ? float.MaxValue : Time.time + duracion;
 		}
 	}
 
@@ -40,10 +35,7 @@ public class EffectsCamera : MonoBehaviour {
 			}
 			for(int i = 0; i < terminados.Count; i++) {
 				finEfectos.Remove(terminados[i]);
-				Transform efectoCamara = transform.FindChild(terminados[i]);
-				if(efectoCamara != null) {
-					efectoCamara.gameObject.SetActive(false);
-				}
+				transform.FindChild(terminados[i]).gameObject.SetActive(false);
 			}
 		}
 	}

@@ -18,17 +18,10 @@ public class NotifyControl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Shows texto for duracion seconds in the corner esquina. The manager is looked up on each
-	/// call because every scene has its own; with none in the scene the notification is only
-	/// logged.
+	/// Shows texto for duracion seconds in the corner esquina.
 	/// </summary>
 	public void GenerarNotificacion (Notify.notifyType tipo, string texto, float duracion, TTN.Corner esquina) {
-		GameObject objetoManager = GameObject.Find("NotifyManager");
-		if (objetoManager != null && objetoManager.GetComponent<TTN.NotifyManager>() != null) {
-			objetoManager.GetComponent<TTN.NotifyManager>().Mostrar(texto, duracion, esquina);
-		} else {
-			Debug.LogWarning("No hay NotifyManager en la escena, notificacion (" + tipo + ") no mostrada: " + texto);
-		}
+		GameObject.Find("NotifyManager").GetComponent<TTN.NotifyManager>().Mostrar(texto, duracion, esquina);
 	}
 
 	/// <summary>

@@ -54,7 +54,7 @@ public class OfferServerInfo : MonoBehaviour {
 		StartCoroutine(CargarOfertas());
 	}
 
-	public IEnumerator CargarOfertas () {
+	IEnumerator CargarOfertas () {
 		if (ControlBD.instance.offlineMode) {
 			yield break;
 		}

@@ -16,11 +16,4 @@ public class SceneController : MonoBehaviour {
 	void Awake() {
 		instance = this;
 	}
-
-	void OnDestroy() {
-		// Al cambiar de escena deja de ser la escena actual.
-		if(instance == this) {
-			instance = null;
-		}
-	}
 }

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Caster stats carried by a spawned spell or projectile, so the damage it does is worked out from
-/// the values its caster had when it was cast.
+/// Caster stats carried by a spawned spell or projectile: BasicAtack.InvocarProyectil and
+/// EnemySpells.InvocarHabilidad write the values the caster had when it was cast.
 /// </summary>
 public class SpellOnlineValues : MonoBehaviour {
 
@@ -17,23 +17,4 @@ public class SpellOnlineValues : MonoBehaviour {
 	/// </summary>
 	[HideInInspector]
 	public GameObject objetoInvocador;
-
-	void Start () {
-		// Online, the copies on other clients take the values from the instantiation data that
-		// BasicAtack.InvocarProyectil and EnemySpells.InvocarHabilidad send: attack at index 2,
-		// spell power at 3, critical at 4 and the caster's view ID at 5.
-		if (GameLogic.connected) {
-			PhotonView vista = GetComponent<PhotonView>();
-			if (vista != null && vista.instantiationData != null) {
-				object[] datos = vista.instantiationData;
-				ataque = (float)datos[2];
-				poderHechizos = (float)datos[3];
-				golpeCritico = (float)datos[4];
-				PhotonView invocador = PhotonView.Find((int)datos[5]);
-				if (invocador != null) {
-					objetoInvocador = invocador.gameObject;
-				}
-			}
-		}
-	}
 }

@@ -4,7 +4,8 @@ using System.Collections.Generic;
 /// <summary>
 /// Base of the menu windows (missions, options, shop, player, arena, dungeon, hero shop). It holds
 /// what every window shares: the background, effect line, title, tab and pagination rects, the tab
-/// list with the selected tab, and a few drawing helpers. Each window draws itself from MyOnGUI.
+/// list with the selected tab, the tab sorting and plain colour textures. Each window draws itself
+/// from MyOnGUI.
 /// </summary>
 public class Windows : MonoBehaviour {
 

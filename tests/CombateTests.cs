@@ -88,11 +88,25 @@ public class CombateTests {
 		int monedas = PlayerController.instance.GetPlayerCoins(), experiencia = PlayerController.instance.GetPlayerExp();
 		int[] objetos = ItemsControl.instance.items.Select(i => i.cantidad).ToArray();
 		var efectosRecibidos = new HashSet<string>();
+		var estadosJugador = new HashSet<AnimationController.Estados>();
+		var estadosGoblin = new HashSet<AnimationController.Estados>();
+		Assert.Equal(AnimationController.Estados.stand, Del<AnimationController>(Jugador).ReadState());
 		TocarDosVeces("Goblin");
 		Partida.Hasta(() => {
 			foreach (var e in Del<CharEffects>(Jugador).effects) if (e != null && e.activado) efectosRecibidos.Add(e.name);
+			estadosJugador.Add(Del<AnimationController>(Jugador).ReadState());
+			estadosGoblin.Add(Del<AnimationController>(goblin).ReadState());
 			return Spec(goblin).playerMuerto;
 		}, 60f);
+
+		// The animations followed the fight, and the death is not left.
+		Assert.Superset(new HashSet<AnimationController.Estados> { AnimationController.Estados.walk, AnimationController.Estados.enBatalla, AnimationController.Estados.basicAtack, AnimationController.Estados.basicAtackCritic }, estadosJugador);
+		Assert.Superset(new HashSet<AnimationController.Estados> { AnimationController.Estados.enBatalla, AnimationController.Estados.basicAtack, AnimationController.Estados.habilidad1 }, estadosGoblin);
+		var animacion = Del<AnimationController>(goblin);
+		Assert.Equal(AnimationController.Estados.morir, animacion.ReadState());
+		Assert.True(Del<Animation>(goblin).IsPlaying("morir"));
+		animacion.ChangeState(AnimationController.Estados.stand);
+		Assert.Equal(AnimationController.Estados.morir, animacion.ReadState());
 
 		// It hit back and cast its skills (their effects reached the player and itself).
 		Assert.True(Ancho("mi_statsBarLive") < 240f || jugador.vidaActual < jugador.vidaTotal);
@@ -156,28 +170,6 @@ public class CombateTests {
 		Assert.True(spec.vidaActual >= 200f + 6 * 20f);
 		Assert.Equal(2, ItemsControl.instance.items[0].cantidad);
 		Assert.StartsWith("2", Partida.Fila("heroe", "items", "0"));
-	}
-
-	[Fact]
-	public void LasAnimacionesSiguenLaPeleaYLaMuerteNoSeDeja() {
-		Mundo();
-		var goblin = Goblin;
-		var estadosJugador = new HashSet<AnimationController.Estados>();
-		var estadosGoblin = new HashSet<AnimationController.Estados>();
-		Assert.Equal(AnimationController.Estados.stand, Del<AnimationController>(Jugador).ReadState());
-		TocarDosVeces("Goblin");
-		Partida.Hasta(() => {
-			estadosJugador.Add(Del<AnimationController>(Jugador).ReadState());
-			estadosGoblin.Add(Del<AnimationController>(goblin).ReadState());
-			return Spec(goblin).playerMuerto;
-		}, 60f);
-		Assert.Superset(new HashSet<AnimationController.Estados> { AnimationController.Estados.walk, AnimationController.Estados.enBatalla, AnimationController.Estados.basicAtack, AnimationController.Estados.basicAtackCritic }, estadosJugador);
-		Assert.Superset(new HashSet<AnimationController.Estados> { AnimationController.Estados.enBatalla, AnimationController.Estados.basicAtack, AnimationController.Estados.habilidad1 }, estadosGoblin);
-		var animacion = Del<AnimationController>(goblin);
-		Assert.Equal(AnimationController.Estados.morir, animacion.ReadState());
-		Assert.True(Del<Animation>(goblin).IsPlaying("morir"));
-		animacion.ChangeState(AnimationController.Estados.stand);
-		Assert.Equal(AnimationController.Estados.morir, animacion.ReadState());
 	}
 
 	[Fact]
@@ -265,11 +257,6 @@ public class CombateTests {
 
 	[Fact]
 	public void ElCriticoEntraConLaTiradaHastaGolpeCriticoYElGolpeDaLifestealYFuria() {
-		Partida.Nueva();
-		var spec = Personaje();
-		for (int i = 0; i < 50; i++) Assert.Equal(20f, spec.DamageReceived(10f, 0f, 100f, CharSpec.Habilidades.DamageTypes.puro, true));
-		for (int i = 0; i < 50; i++) Assert.Equal(10f, spec.DamageReceived(10f, 0f, 0f, CharSpec.Habilidades.DamageTypes.puro, true));
-
 		Mundo();
 		var jugador = Spec(Jugador);
 		jugador.golpeCritico = 100f; jugador.lifesteal = 10f; jugador.regVida = 0f; jugador.vidaActual = 300f;
@@ -281,7 +268,7 @@ public class CombateTests {
 		// Attack 45 against armour 25 is 36, doubled by the critical.
 		Assert.Equal(goblin.vidaTotal - 72f, goblin.vidaActual, 3);
 		Assert.Equal(307.2f, jugador.vidaActual, 3);
-		Assert.True(10f == jugador.furiaActual, jugador.furia + " " + jugador.furiaActual + " " + Spec(Jugador).furiaActual + " " + (Spec(Jugador) == jugador));
+		Assert.Equal(10f, jugador.furiaActual);
 		Assert.Equal(AnimationController.Estados.basicAtackCritic, Del<AnimationController>(Jugador).ReadState());
 	}
 

@@ -12,7 +12,7 @@ public static class PhotonNetwork {
 	public static NetworkingPeer networkingPeer = new NetworkingPeer();
 
 	// The server's state. The objects are made on first use, so putting these fields back to
-	// their start values (as Reset does, and as the tests do between games) gives a new server.
+	// their start values (as the tests do between games) gives a new server.
 	static PeerState estado = PeerState.PeerCreated;
 	static Room sala;
 	static PhotonPlayer local;
@@ -271,7 +271,7 @@ public static class PhotonNetwork {
 		}
 	}
 
-	// Run by the current hidden behaviour once a frame (one left over from a Reset does nothing).
+	// Run by the current hidden behaviour once a frame (one left over from an earlier game does nothing).
 	internal static void ProcesarPendientes(Photon.ProcesadorRed quien) {
 		if (!ReferenceEquals(quien, procesador)) {
 			return;
@@ -322,21 +322,5 @@ public static class PhotonNetwork {
 		}
 		salas.Add(nueva);
 		return nueva;
-	}
-
-	/// <summary>Back to the start: disconnected, no rooms, no pending answers, no views.</summary>
-	public static void Reset() {
-		estado = PeerState.PeerCreated;
-		sala = null;
-		local = null;
-		listaSalas = null;
-		listaPendientes = null;
-		automaticallySyncScene = false;
-		autoCleanUpPlayerObjects = true;
-		if (procesador != null) {
-			UnityEngine.Object.Destroy(procesador.gameObject);
-		}
-		procesador = null;
-		PhotonView.Olvidar();
 	}
 }

@@ -55,11 +55,6 @@ public class PhotonView : UnityEngine.MonoBehaviour {
 		vistas[viewID] = this;
 	}
 
-	internal static void Olvidar() {
-		mapa = null;
-		ultimoID = 0;
-	}
-
 	public static PhotonView Find(int viewID) {
 		PhotonView vista;
 		if (vistas.TryGetValue(viewID, out vista) && vista != null) {

@@ -226,6 +226,9 @@ namespace UnityEngine {
 					if (c.terminada) b.corutinas.Remove(c);
 				}
 
+			// Destroy takes effect after the Update loop, before the frame is drawn (and again for
+			// what OnGUI destroys), as in Unity.
+			DestruirPendientes();
 			GUI.EmpezarPase(clickPendiente, textoPendiente);
 			clickPendiente = null;
 			textoPendiente = null;
@@ -235,8 +238,7 @@ namespace UnityEngine {
 					Mensajes.Llamar(b, "OnGUI", null, false);
 				}
 
-			foreach (var d in porDestruir.ToArray())
-				if (d.cuando <= tiempo) { porDestruir.Remove(d); DestruirAhora(d.obj); }
+			DestruirPendientes();
 			if (cargaPendiente != null) {
 				string nombre = cargaPendiente;
 				var op = operacionPendiente;
@@ -244,6 +246,11 @@ namespace UnityEngine {
 				operacionPendiente = null;
 				Cargar(nombre, op);
 			}
+		}
+
+		static void DestruirPendientes() {
+			foreach (var d in porDestruir.ToArray())
+				if (d.cuando <= tiempo) { porDestruir.Remove(d); DestruirAhora(d.obj); }
 		}
 
 		// Trigger messages from sphere overlaps between colliders of different objects.
@@ -264,16 +271,18 @@ namespace UnityEngine {
 				string msg = contactos.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter";
 				Enviar(p.Item1, p.Item2, msg);
 			}
+			// As in Unity, a collider that is destroyed, disabled or deactivated sends no exit.
 			foreach (var p in contactos)
-				if (!ahora.Contains(p) && !p.Item1.destruido && !p.Item2.destruido) Enviar(p.Item1, p.Item2, "OnTriggerExit");
+				if (!ahora.Contains(p) && cols.Contains(p.Item1) && cols.Contains(p.Item2)) Enviar(p.Item1, p.Item2, "OnTriggerExit");
 			contactos = ahora;
 		}
 
+		// Disabled behaviours get trigger messages too, as in Unity.
 		static void Enviar(Collider a, Collider b, string msg) {
 			foreach (var c in a.go.componentes.ToArray())
-				if (c is MonoBehaviour m && m.despierto && m.enabled && !m.destruido) Mensajes.Llamar(m, msg, b, true);
+				if (c is MonoBehaviour m && m.despierto && !m.destruido) Mensajes.Llamar(m, msg, b, true);
 			foreach (var c in b.go.componentes.ToArray())
-				if (c is MonoBehaviour m && m.despierto && m.enabled && !m.destruido) Mensajes.Llamar(m, msg, a, true);
+				if (c is MonoBehaviour m && m.despierto && !m.destruido) Mensajes.Llamar(m, msg, a, true);
 		}
 
 		/// <summary>Destroys everything and forgets scenes and prefabs; the clock goes back to 0.</summary>
@@ -297,6 +306,11 @@ namespace UnityEngine {
 			Time.timeScale = 1f;
 			quitRequested = false;
 			Application.loadedLevelName = "";
+			Application.loadedLevel = -1;
+			RenderSettings.ambientLight = RenderSettings.fogColor = Color.gray;
+			RenderSettings.skybox = null;
+			QualitySettings.SetQualityLevel(3);
+			GUIUtility.hotControl = 0;
 			Random.Reiniciar();
 			GUI.Reiniciar();
 		}

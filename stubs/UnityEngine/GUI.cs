@@ -27,21 +27,14 @@ namespace UnityEngine {
 
 	public partial class GUIStyleState {
 		public Texture2D background;
-		public Color textColor = Color.white;
 	}
 
 	public partial class GUIStyle {
 		public string name = "";
 		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(), focused = new GUIStyleState();
-		public GUIStyleState onNormal = new GUIStyleState(), onHover = new GUIStyleState(), onActive = new GUIStyleState(), onFocused = new GUIStyleState();
-		public int fontSize;
+		public GUIStyleState onNormal = new GUIStyleState(), onHover = new GUIStyleState(), onActive = new GUIStyleState();
 		public GUIStyle() { }
 		public GUIStyle(string name) { this.name = name; }
-		public GUIStyle(GUIStyle other) {
-			name = other.name; normal = other.normal; hover = other.hover; active = other.active; focused = other.focused;
-			onNormal = other.onNormal; onHover = other.onHover; onActive = other.onActive; onFocused = other.onFocused; fontSize = other.fontSize;
-		}
-		public static GUIStyle none { get { return new GUIStyle("none"); } }
 		// A style named by a string is looked up in the current skin.
 		public static implicit operator GUIStyle(string str) { return GUI.skin.GetStyle(str); }
 	}
@@ -157,16 +150,12 @@ namespace UnityEngine {
 
 		public static void Label(Rect position, string text) { Anotar("Label", position, text, skin.label); }
 		public static void Label(Rect position, string text, GUIStyle style) { Anotar("Label", position, text, style); }
-		public static void Label(Rect position, Texture image) { Anotar("Label", position, Nombre(image), skin.label); }
-		public static void Label(Rect position, Texture image, GUIStyle style) { Anotar("Label", position, Nombre(image), style); }
 		public static void Box(Rect position, string text) { Anotar("Box", position, text, skin.box); }
 		public static void Box(Rect position, string text, GUIStyle style) { Anotar("Box", position, text, style); }
-		public static void Box(Rect position, Texture image) { Anotar("Box", position, Nombre(image), skin.box); }
 		public static void DrawTexture(Rect position, Texture image) { Anotar("Texture", position, Nombre(image), null); }
 
 		public static bool Button(Rect position, string text) { return Button(position, text, skin.button); }
 		public static bool Button(Rect position, string text, GUIStyle style) { return Pulsado(Anotar("Button", position, text, style)); }
-		public static bool Button(Rect position, Texture image) { return Button(position, image, skin.button); }
 		public static bool Button(Rect position, Texture image, GUIStyle style) { return Pulsado(Anotar("Button", position, Nombre(image), style)); }
 
 		public static bool Toggle(Rect position, bool value, string text) { return Toggle(position, value, text, skin.toggle); }
@@ -211,7 +200,6 @@ namespace UnityEngine {
 		static Rect area;
 		static float siguienteY;
 
-		public static void BeginArea(Rect screenRect) { BeginArea(screenRect, GUIStyle.none); }
 		public static void BeginArea(Rect screenRect, GUIStyle style) {
 			area = screenRect;
 			siguienteY = screenRect.y;
@@ -224,19 +212,11 @@ namespace UnityEngine {
 			GUI.Label(new Rect(area.x, siguienteY, area.width, 22f), text, style);
 			siguienteY += 22f;
 		}
-		public static bool Button(string text, params GUILayoutOption[] options) {
-			bool r = GUI.Button(new Rect(area.x, siguienteY, area.width, 22f), text);
-			siguienteY += 22f;
-			return r;
-		}
 	}
 
 	public enum KeyCode {
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-		Mouse0 = 323, Mouse1, Mouse2
+		Escape = 27, Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+		E = 101, Q = 113, R = 114, W = 119
 	}
 
 	public static partial class Input {

@@ -28,32 +28,17 @@ namespace UnityEngine {
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static void Destroy(Object obj) { Engine.Destruir(obj, 0f); }
-		public static void Destroy(Object obj, float t) { Engine.Destruir(obj, t); }
 		public static void DontDestroyOnLoad(Object obj) {
 			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.persistente = true;
 		}
-		public static Object Instantiate(Object original) { return Clonador.Clonar(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
 			return Clonador.Clonar(original, position, rotation);
-		}
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clonador.Clonar(original, null, null); }
-		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
-		public static T[] FindObjectsOfType<T>() where T : Object {
-			var lista = new List<T>();
-			foreach (var go in Engine.Vivos()) {
-				if (!go.activeInHierarchy) continue;
-				if (go is T t) lista.Add(t);
-				foreach (var c in go.componentes) if (c is T tc && !c.destruido) lista.Add(tc);
-			}
-			return lista.ToArray();
 		}
 	}
 
 	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
 	public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
 
 	public partial class GameObject : Object {
 		public string tag = "Untagged";
@@ -64,7 +49,6 @@ namespace UnityEngine {
 		internal bool esPrefab;
 		readonly Transform trans;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
 			this.name = name;
 			trans = new Transform();
@@ -74,7 +58,6 @@ namespace UnityEngine {
 		}
 
 		public Transform transform { get { return trans; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activo; } }
 		public bool activeInHierarchy {
 			get { return activo && (trans.parent == null || trans.parent.gameObject.activeInHierarchy); }
@@ -103,20 +86,8 @@ namespace UnityEngine {
 		public T[] GetComponents<T>() {
 			return componentes.Where(c => !c.destruido).OfType<T>().ToArray();
 		}
-		public T GetComponentInChildren<T>() {
-			var propio = GetComponent<T>();
-			if (propio != null) return propio;
-			foreach (var hijo in trans.hijos) {
-				var t = hijo.gameObject.GetComponentInChildren<T>();
-				if (t != null) return t;
-			}
-			return default(T);
-		}
 
 		public static GameObject Find(string name) { return Engine.Buscar(name); }
-		public static GameObject FindWithTag(string tag) {
-			return Engine.Vivos().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-		}
 
 		public void SendMessage(string methodName) { Mensajes.Enviar(this, methodName, null, false); }
 		public void SendMessage(string methodName, object value) { Mensajes.Enviar(this, methodName, value, true); }
@@ -127,17 +98,13 @@ namespace UnityEngine {
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 	}
 
 	public partial class Behaviour : Component {
 		public bool enabled = true;
-		public bool isActiveAndEnabled { get { return enabled && go.activeInHierarchy; } }
 	}
 
 	public partial class MonoBehaviour : Behaviour {
@@ -151,7 +118,6 @@ namespace UnityEngine {
 			c.Paso();
 			return c;
 		}
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value) {
 			var m = Mensajes.Metodo(GetType(), methodName, value != null ? 1 : 0);
 			if (m == null) {
@@ -163,7 +129,6 @@ namespace UnityEngine {
 		}
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.terminada = true; }
 		public void StopAllCoroutines() { foreach (var c in corutinas) c.terminada = true; }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }
@@ -175,7 +140,6 @@ namespace UnityEngine {
 
 	public class AsyncOperation : YieldInstruction {
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	/// <summary>

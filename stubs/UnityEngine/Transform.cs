@@ -48,11 +48,7 @@ namespace UnityEngine {
 			set { localRotation = padre == null ? value : Quaternion.Inverse(padre.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(EscalaGlobal(), p); }
 		public Vector3 InverseTransformPoint(Vector3 p) {
@@ -74,11 +70,6 @@ namespace UnityEngine {
 		}
 		public Transform FindChild(string name) { return Find(name); }
 
-		public bool IsChildOf(Transform otro) {
-			for (var t = this; t != null; t = t.padre) if (t == otro) return true;
-			return false;
-		}
-
 		public void LookAt(Transform target) { LookAt(target.position); }
 		public void LookAt(Vector3 worldPosition) {
 			Vector3 dir = worldPosition - position;
@@ -87,6 +78,5 @@ namespace UnityEngine {
 
 		// Moves along the object's own axes, as Unity's default Space.Self.
 		public void Translate(Vector3 translation) { position += rotation * translation; }
-		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
 	}
 }

@@ -12,17 +12,14 @@ namespace UnityEngine {
 	public static partial class Time {
 		public static float timeScale = 1f;
 		public static float deltaTime { get { return Engine.delta; } }
-		public static float unscaledDeltaTime { get { return Engine.Paso; } }
 		public static float time { get { return Engine.tiempo; } }
 		public static float timeSinceLevelLoad { get { return Engine.tiempo - Engine.inicioNivel; } }
 		public static float realtimeSinceStartup { get { return Engine.tiempoReal; } }
-		public static int frameCount { get { return (int)Engine.frame; } }
 	}
 
 	public static partial class Application {
 		public static string loadedLevelName = "";
 		public static int loadedLevel = -1;
-		public static bool isPlaying = true;
 
 		// The load happens at the end of the current frame.
 		public static void LoadLevel(string name) { Engine.PedirCarga(name); }
@@ -59,8 +56,6 @@ namespace UnityEngine {
 
 		public static void Save() { File.WriteAllText(filePath, JsonSerializer.Serialize(Valores())); }
 		public static bool HasKey(string key) { return Valores().ContainsKey(key); }
-		public static void DeleteKey(string key) { Valores().Remove(key); Save(); }
-		public static void DeleteAll() { Valores().Clear(); Save(); }
 
 		public static void SetInt(string key, int value) { Poner(key, value.ToString(CultureInfo.InvariantCulture)); }
 		public static void SetFloat(string key, float value) { Poner(key, value.ToString("R", CultureInfo.InvariantCulture)); }
@@ -184,7 +179,7 @@ namespace UnityEngine {
 		public static Material skybox;
 	}
 
-	public enum BlendWeights { OneBone = 1, TwoBones = 2, FourBones = 4 }
+	public enum BlendWeights { FourBones = 4 }
 
 	public static partial class QualitySettings {
 		static int nivel = 3;

@@ -13,17 +13,13 @@ namespace UnityEngine {
 		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 	}
 
-	public partial class WWW : IDisposable {
+	public partial class WWW {
 		static readonly HttpClient cliente = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly Task tarea;
 		string texto = "";
 		string fallo;
 
-		public string url { get; private set; }
-
-		public WWW(string url) : this(url, null) { }
 		public WWW(string url, WWWForm form) {
-			this.url = url;
 			tarea = Pedir(url, form);
 		}
 
@@ -41,9 +37,7 @@ namespace UnityEngine {
 
 		internal void Esperar() { try { tarea.Wait(); } catch (AggregateException) { } }
 
-		public bool isDone { get { return tarea.IsCompleted; } }
 		public string text { get { Esperar(); return texto; } }
 		public string error { get { Esperar(); return fallo; } }
-		public void Dispose() { }
 	}
 }
