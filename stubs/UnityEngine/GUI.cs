@@ -23,6 +23,16 @@ namespace UnityEngine {
 	public partial class Texture2D : Texture {
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		public Texture2D(string name) { this.name = name; }
+
+		Color[] pixeles;
+
+		public void SetPixel(int x, int y, Color color) {
+			if (pixeles == null) pixeles = new Color[width * height];
+			if (x >= 0 && y >= 0 && x < width && y < height) pixeles[y * width + x] = color;
+		}
+
+		// Unity uploads the pixels to the graphics card here; with no card the pixels are already kept.
+		public void Apply() { }
 	}
 
 	public partial class GUIStyleState {
