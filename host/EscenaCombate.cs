@@ -11,10 +11,15 @@ public static partial class Escenas {
 		for (int i = 0; i < nombres.Length; i++) animaciones.animaciones[i] = new AnimationClip { name = nombres[i], length = duraciones[i] };
 	}
 
-	/// <summary>A prefab with what a spawned spell, projectile or visual needs, registered by name.</summary>
-	static GameObject PrefabEfecto(string nombre, bool proyectil = false) {
+	/// <summary>A prefab with what a spawned spell, projectile or visual needs, registered by name;
+	/// a spell that touches characters has a collider of that radius.</summary>
+	static GameObject PrefabEfecto(string nombre, bool proyectil = false, float radioColision = 0f) {
 		var go = new GameObject(nombre);
 		go.AddComponent<SpellOnlineValues>();
+		if (radioColision > 0f) {
+			go.AddComponent<SphereCollider>().radius = radioColision;
+			go.AddComponent<ColisionHabilidad>();
+		}
 		if (proyectil) {
 			go.AddComponent<Rigidbody>();
 			go.AddComponent<Proyectile>().speedMove = 20f;
@@ -31,6 +36,12 @@ public static partial class Escenas {
 		var h = Habilidad(nombre, metodo, AdvancedGUIAtlas.AtlasNames.tiranto_spell1, 0f, reespawn, rango);
 		h.requiereObjetivo = objetivo; h.requiereMelee = melee; h.onlyEnemyEffect = efecto; h.emisorEfecto = emisor;
 		return h;
+	}
+
+	static GlobalCollision.Colisiones Colision(string objeto, GlobalCollision.Colisiones.GeneradorHabilidad generador, GlobalCollision.Colisiones.TipoColision tipo,
+		float tiempoEntreEfecto, CharSpec.Habilidades.DamageTypes danio, float potAtaque, float potHechizos, int efecto = -1) {
+		return new GlobalCollision.Colisiones { nObjetoColision = objeto, generadorHabilidad = generador, tipoColision = tipo, tiempoEntreEfecto = tiempoEntreEfecto,
+			generateDamage = true, damageType = danio, potAtaque = potAtaque, potHechizos = potHechizos, effect = efecto };
 	}
 
 	/// <summary>A goblin: root with its identity and movement, the model with stats, effects,
@@ -96,8 +107,31 @@ public static partial class Escenas {
 		// The camera effect the stun switches on (Options turns camera effects on).
 		Hijo(GameObject.Find("EffectsCamera"), "Aturdido").SetActive(false);
 
-		foreach (var nombre in new[] { "H_TorbellinoElectrico", "H_ArcaneDoom", "H_GritoInfernal", "H_BarbarianDestroy", "H_Terremoto", "H_Zarpazo", "VisualCuracion", "VisualAturdido" })
+		foreach (var nombre in new[] { "VisualCuracion", "VisualAturdido" })
 			PrefabEfecto(nombre);
+		PrefabEfecto("H_TorbellinoElectrico", radioColision: 3f);
+		PrefabEfecto("H_ArcaneDoom", radioColision: 3f);
+		PrefabEfecto("H_GritoInfernal", radioColision: 4f);
+		PrefabEfecto("H_BarbarianDestroy", radioColision: 3f);
+		PrefabEfecto("H_Terremoto", radioColision: 6f);
+		PrefabEfecto("H_Zarpazo", radioColision: 3f);
+		// What each spell object does to the characters it touches.
+		var heroe = GlobalCollision.Colisiones.GeneradorHabilidad.heroe;
+		var enemigo = GlobalCollision.Colisiones.GeneradorHabilidad.enemigo;
+		var entrar = GlobalCollision.Colisiones.TipoColision.enter;
+		var entrarQuedarse = GlobalCollision.Colisiones.TipoColision.enterStay;
+		var fisico = CharSpec.Habilidades.DamageTypes.fisico;
+		var magico = CharSpec.Habilidades.DamageTypes.magico;
+		new GameObject("GlobalCollision").AddComponent<GlobalCollision>().colisiones = new[] {
+			Colision("H_TorbellinoElectrico", heroe, entrarQuedarse, 1f, fisico, 0.5f, 0f),
+			Colision("H_ArcaneDoom", heroe, entrar, 0f, magico, 0f, 2f, 3),
+			Colision("H_GritoInfernal", heroe, entrar, 0f, magico, 0f, 1f, 2),
+			Colision("H_BarbarianDestroy", heroe, GlobalCollision.Colisiones.TipoColision.stay, 0.5f, CharSpec.Habilidades.DamageTypes.mixto, 0.4f, 0.4f),
+			Colision("H_Terremoto", enemigo, entrarQuedarse, 1f, fisico, 0.6f, 0f),
+			Colision("H_Zarpazo", enemigo, entrar, 0f, fisico, 1.2f, 0f),
+			// The goblin's howl heals the goblins it touches.
+			new GlobalCollision.Colisiones { nObjetoColision = "H_GritoInfernal", generadorHabilidad = enemigo, tipoColision = entrar, habilidadBeneficiosa = true, generateHealing = true, potHechizos = 2f },
+		};
 		PrefabEfecto("BolaSombria", true);
 		Engine.RegisterPrefab(Goblin("Goblin", Vector3.zero));
 

@@ -172,6 +172,89 @@ public class CombateTests {
 		Assert.StartsWith("2", Partida.Fila("heroe", "items", "0"));
 	}
 
+	/// <summary>The player beside the goblin, its target, without basic hits nor critical ones; the
+	/// goblin casts nothing unless told.</summary>
+	static void JuntoAlGoblinSinGolpes() {
+		Mundo();
+		Spec(Goblin).probabilidadHabilidades = 0f;
+		Spec(Goblin).golpeCritico = 0f;
+		Spec(Jugador).golpeCritico = 0f;
+		Spec(Jugador).furiaActual = 100f;
+		Junto(Jugador, Goblin, 2f);
+		Engine.Touch("Goblin");
+		Del<BasicAtack>(Jugador).activado = false;
+		Del<BasicAtack>(Goblin).cooldown = 100f;
+		Spec(Jugador).regVida = 0f;
+		Engine.Frame();
+	}
+
+	[Fact]
+	public void ElGiroDelGuerreroJuntoAlGoblinLeQuitaVidaAlEntrarYCadaSegundoQueSigue() {
+		JuntoAlGoblinSinGolpes();
+		var goblin = Spec(Goblin);
+		float ancho = Ancho("mi_barraObjetivoBar"), vida = Spec(Jugador).vidaActual;
+		Engine.Key(KeyCode.Q);
+		Engine.Frames(3);
+		Assert.Equal(80f, Spec(Jugador).furiaActual);
+		// Half the attack (45) against armour 10, on entering and again each second while it stays.
+		Assert.Equal(400f - 20.4545f, goblin.vidaActual, 2);
+		Assert.True(Ancho("mi_barraObjetivoBar") < ancho);
+		Engine.Wait(0.9f);
+		Assert.Equal(400f - 20.4545f, goblin.vidaActual, 2);
+		Engine.Wait(0.2f);
+		Assert.Equal(400f - 2 * 20.4545f, goblin.vidaActual, 2);
+		Engine.Wait(8f);
+		Assert.Equal(400f - 10 * 20.4545f, goblin.vidaActual, 1);
+		Assert.Equal(vida, Spec(Jugador).vidaActual);
+	}
+
+	[Fact]
+	public void UnaEntradaDeEntrarActuaUnaVezMientrasSigueYUnaDeSalirAlSalir() {
+		JuntoAlGoblinSinGolpes();
+		var goblin = Spec(Goblin);
+		var giro = GlobalCollision.instance.colisiones.Single(c => c.nObjetoColision == "H_TorbellinoElectrico");
+		giro.tipoColision = GlobalCollision.Colisiones.TipoColision.enter;
+		Engine.Key(KeyCode.Q);
+		Engine.Wait(3f);
+		Assert.Equal(400f - 20.4545f, goblin.vidaActual, 2);
+
+		giro.tipoColision = GlobalCollision.Colisiones.TipoColision.exit;
+		Jugador.transform.position += new Vector3(0f, 0f, -5f);
+		Engine.Frame();
+		Assert.Equal(400f - 2 * 20.4545f, goblin.vidaActual, 2);
+	}
+
+	[Fact]
+	public void CadaHechizoDanaSoloAlOtroBandoYElBeneficiosoAlSuyo() {
+		JuntoAlGoblinSinGolpes();
+		var goblin = Spec(Goblin);
+		var jugador = Spec(Jugador);
+		float vida = jugador.vidaActual;
+		// The goblin's earthquake hurts the player (25 * 0.6 against its armour), not the goblin.
+		float terremoto = 15f * 100f / (100f + jugador.armadura);
+		var hechizosGoblin = Goblin.transform.FindChild("HabilidadesMethods").GetComponent<EnemySpells>();
+		hechizosGoblin.StartCoroutine("H_Terremoto_DemonBoss", Del<CharSpec>(Goblin).gameObject);
+		Engine.Frames(2);
+		Assert.Equal(vida - terremoto, jugador.vidaActual, 2);
+		Assert.Equal(400f, goblin.vidaActual);
+
+		// The warrior's arcane doom hurts the goblin (magic 40 against 10) and silences it, shown
+		// beside its bar; the player stays whole.
+		Engine.Key(KeyCode.W);
+		Engine.Frames(3);
+		Assert.Equal(400f - 36.3636f, goblin.vidaActual, 2);
+		Assert.True(goblin.silenciado);
+		Assert.True(Partida.EnPantalla("<Silenced>"));
+		Assert.Equal(vida - terremoto, jugador.vidaActual, 2);
+
+		// The goblin's howl is beneficial: it heals the goblin (spell power 20 * 2), not the player.
+		goblin.vidaActual = 300f;
+		hechizosGoblin.StartCoroutine("H_GritoInfernal_DemonBoss", Del<CharSpec>(Goblin).gameObject);
+		Engine.Frames(2);
+		Assert.Equal(340f, goblin.vidaActual, 2);
+		Assert.Equal(vida - terremoto, jugador.vidaActual, 2);
+	}
+
 	[Fact]
 	public void CambiarAmbienteFundeNieblaLuzYSolYCambiaLaMusica() {
 		Mundo();
