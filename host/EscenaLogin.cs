@@ -100,16 +100,16 @@ public static partial class Escenas {
 
 		var misiones = Persistente("MissionsControl").AddComponent<MissionsControl>();
 		misiones.missions = new[] {
-			Mision(0, MissionsControl.Missions.missionType.killEnemies, "Clean the fields", "Fields", "Kill two goblins near the Citadel.", 1, 2, 50, 40, 0),
-			Mision(1, MissionsControl.Missions.missionType.getItem, "Healing supplies", "Supplies", "Buy a health potion.", 1, 1, 30, 20),
-			Mision(2, MissionsControl.Missions.missionType.killEnemies, "Veteran hunt", "Veterans", "Kill ten goblins.", 20, 10, 400, 300, 1),
+			Mision(0, "Clean the fields", "Fields", "Bring two goblin ears from the fields.", 1, 2, 50, 40, 0),
+			Mision(1, "Healing supplies", "Supplies", "The healer needs a goblin ear for her salves.", 1, 1, 30, 20),
+			Mision(2, "Veteran hunt", "Veterans", "Bring ten goblin ears.", 20, 10, 400, 300, 1),
 		};
 
 		var enemigos = Persistente("EnemiesControl").AddComponent<EnemiesControl>();
 		enemigos.enemies = new[] {
 			new EnemiesControl.Enemies { name = "Goblin", coinsLoot = 5f, expLoot = 10f, itemsLoot = new[] {
-				new EnemiesControl.Enemies.ItemsLoot { idItem = 0, porcentajeLoot = 50f },
-				new EnemiesControl.Enemies.ItemsLoot { idItem = 4, porcentajeLoot = 20f } } },
+				new EnemiesControl.Enemies.ItemsLoot { idItem = 4, porcentajeLoot = 60f },
+				new EnemiesControl.Enemies.ItemsLoot { idItem = 0, porcentajeLoot = 50f } } },
 		};
 	}
 
@@ -121,10 +121,11 @@ public static partial class Escenas {
 		return new Heroes.Heroe.HeroesModelos { subName = nombre, longDescription = nombre + " look.", bigImage = imagen, costeHeroeCoins = coste };
 	}
 
-	static MissionsControl.Missions Mision(int id, MissionsControl.Missions.missionType tipo, string titulo, string corto, string descripcion,
+	// Every mission is to bring goblin ears (item 4), the item only missions use.
+	static MissionsControl.Missions Mision(int id, string titulo, string corto, string descripcion,
 		int nivel, int cantidad, int monedas, int experiencia, params int[] premios) {
 		return new MissionsControl.Missions {
-			idUnico = id, mission_type = tipo, missionTitle = titulo, shortMissionTitle = corto, missionDescription = descripcion,
+			idUnico = id, mission_type = MissionsControl.Missions.missionType.getItem, missionTitle = titulo, shortMissionTitle = corto, missionDescription = descripcion,
 			missionFinalComment = "Well done!", nivelMision = nivel, numToComplete = cantidad, coins = monedas, experiencia = experiencia, idItemsWin = premios
 		};
 	}
@@ -132,18 +133,16 @@ public static partial class Escenas {
 	/// <summary>The item catalogue; each item's index is its id, as ItemsControl reads the server rows.</summary>
 	static ItemsControl.Items[] Objetos() {
 		var items = new[] {
-			Objeto("Health Potion", "Potion", "Restores life over a few seconds.", ItemsControl.Items.ItemType.consumible, 50, 1, 10, "potionHealth", true, 0, 1, 2),
+			Objeto("Health Potion", "Potion", "Restores life over a few seconds.", ItemsControl.Items.ItemType.consumible, 50, 1, 10, "potionHealth", true, 0),
 			Objeto("Mana Potion", "Mana", "Restores mana.", ItemsControl.Items.ItemType.consumible, 40, 1, 10, "potionMana", true, 1),
 			Objeto("Iron Helmet", "Helmet", "A plain iron helmet.", ItemsControl.Items.ItemType.casco, 300, 1, 1, "helmetIron", false, -1),
 			Objeto("Long Sword", "Sword", "A sharp long sword.", ItemsControl.Items.ItemType.armaPrincipal, 500, 3, 1, "swordLong", false, -1),
-			Objeto("Goblin Ear", "Ear", "Proof of a goblin hunt.", ItemsControl.Items.ItemType.miscelaneo, 10, 1, 20, "goblinEar", false, -1),
+			Objeto("Goblin Ear", "Ear", "Proof of a goblin hunt.", ItemsControl.Items.ItemType.miscelaneo, 10, 1, 20, "goblinEar", false, -1, 0, 1, 2),
 			Objeto("Leather Cap", "Cap", "A light leather cap.", ItemsControl.Items.ItemType.casco, 120, 1, 1, "capLeather", false, -1),
 		};
 		items[2].itemEquipable = true; items[2].armadura = 15f; items[2].vida = 50f;
 		items[3].itemEquipable = true; items[3].ataque = 12f; items[3].golpeCritico = 5f;
 		items[5].itemEquipable = true; items[5].armadura = 6f;
-		items[1].asignedMissions = new int[0];
-		items[0].asignedMissions = new[] { 1 };
 		for (int i = 0; i < items.Length; i++) items[i].idUnico = i;
 		return items;
 	}

@@ -150,16 +150,11 @@ public class MissionsControl : MonoBehaviour {
 		[HideInInspector] public bool completada;
 
 		/// <summary>
-		/// The order matches the mission icons of the Missions window: enemy, normal, place, NPC,
-		/// arena, dungeon.
+		/// The value is the mission's icon in the Missions window (enemy, normal, place, NPC, arena,
+		/// dungeon): getItem is a normal mission.
 		/// </summary>
 		public enum missionType {
-			killEnemies,
-			getItem,
-			findPlace,
-			talkWithNPC,
-			arena,
-			dungeon
+			getItem = 1
 		}
 
 		/// <summary>

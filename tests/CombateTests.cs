@@ -456,11 +456,11 @@ public class CombateTests {
 	public void ElBotinSeLimitaPorNivelYLosBoostsDoblanExperienciaYMasObjetos() {
 		Mundo(datos: d => d["cuentas"][0]["tablas"]["player"]["playerLevel"] = "3");
 		var ai = Goblin.transform.FindChild("AI").GetComponent<AIEnemies>();
-		var loot = new EnemiesControl.Enemies.ItemsLoot { idItem = 4, porcentajeLoot = 100f };
+		var loot = new EnemiesControl.Enemies.ItemsLoot { idItem = 1, porcentajeLoot = 100f };
 		EnemiesControl.instance.enemies[0].itemsLoot = new[] { loot, loot, loot, loot, loot };
-		var orejas = ItemsControl.instance.items[4];
+		var pociones = ItemsControl.instance.items[1];
 		var jugador = PlayerController.instance;
-		int Botin() { int antes = orejas.cantidad; ai.RepartirBotin(0); return orejas.cantidad - antes; }
+		int Botin() { int antes = pociones.cantidad; ai.RepartirBotin(0); return pociones.cantidad - antes; }
 
 		Assert.Equal(3, Botin());
 		jugador.UpdatePlayerExp(10200);

@@ -56,7 +56,7 @@ public class InterfazTests {
 		Assert.True(Dibujado("moreWindowBackground"));
 		Clic(620, 121);
 		Clic(menuX, misionesY);
-		Assert.True(Partida.EnPantalla("Fields"));
+		Assert.True(Partida.EnPantalla("Supplies"));
 		Tecla(KeyCode.Escape);
 		Clic(1190, 100);
 		Assert.True(Dibujado("miniMapa_Ciudadela"));
@@ -175,23 +175,23 @@ public class InterfazTests {
 		Entrar();
 		Clic(menuX, misionesY);
 		Tocar("MORE");
-		Assert.True(Partida.EnPantalla("Objetive: 1/2"));
+		Assert.True(Partida.EnPantalla("Objetive: 0/1"));
 		Tocar("REMOVE");
 		Tocar("CANCEL");
-		Assert.True(MissionsControl.instance.missions[0].asignada);
+		Assert.True(MissionsControl.instance.missions[1].asignada);
 		Tocar("REMOVE");
 		Tocar("ACCEPT");
 		Assert.True(Partida.EnPantalla("Currently do not have any assigned mission"));
-		Partida.Hasta(() => Partida.Fila("heroe", "missions", "0") == "0*0*0", 2f);
+		Partida.Hasta(() => Partida.Fila("heroe", "missions", "1") == "0*0*0", 2f);
 	}
 
 	[Fact]
-	public void ElNPCDaUnaMisionYLaRecibeTerminadaConSuPremio() {
+	public void LaMisionDelNPCAvanzaConLasOrejasDeLosGoblinsMuertosYPagaAlEntregarla() {
 		Entrar();
-		Hablar("Supplies");
+		Hablar("Fields");
 		Tocar("ACCEPT");
 		Assert.False(ConfiguracionGeneral.interfazInGame);
-		Assert.True(MissionsControl.instance.missions[1].asignada);
+		Assert.True(MissionsControl.instance.missions[0].asignada);
 
 		// At the maximum of assigned missions no other is offered.
 		MissionsControl.maximoMisionesAsignadas = 2;
@@ -199,13 +199,26 @@ public class InterfazTests {
 		Assert.True(Partida.EnPantalla("Maximum of missions"));
 		Tecla(KeyCode.Escape);
 
-		Objeto(0).ComprarItem(1);
-		Hablar("Supplies");
+		// Each goblin killed drops an ear (always, here), which goes to the missions, not the bag.
+		EnemiesControl.instance.enemies[0].itemsLoot[0].porcentajeLoot = 100f;
+		foreach (var goblin in new[] { "Goblin", "Goblin(Clone)" }) {
+			GameObject.Find(goblin).GetComponent<CharInvo>().charSpec.DamageReceived(10000f, 0f, 0f, CharSpec.Habilidades.DamageTypes.puro, true);
+			Engine.Frame();
+		}
+		Assert.Equal(0, Objeto(4).cantidad);
+		Clic(menuX, misionesY);
+		Assert.Equal(2, GUI.drawn.Count(d => d.text == "DONE"));
+		Tecla(KeyCode.Escape);
+
+		int monedas = PlayerController.instance.GetPlayerCoins(), experiencia = PlayerController.instance.GetPlayerExp();
+		Hablar("Fields");
 		Tocar("COMPLETE");
 		Assert.True(Partida.EnPantalla("Well done!"));
-		Assert.Equal(5000 - 50 + 30, PlayerController.instance.GetPlayerCoins());
-		Assert.Equal(20, PlayerController.instance.GetPlayerExp());
-		Partida.Hasta(() => Partida.Fila("heroe", "missions", "1") == "0*1*1", 2f);
+		Assert.Equal(monedas + 50, PlayerController.instance.GetPlayerCoins());
+		Assert.Equal(experiencia + 40, PlayerController.instance.GetPlayerExp());
+		Assert.Equal(4, Objeto(0).cantidad);
+		Partida.Hasta(() => Partida.Fila("heroe", "missions", "0") == "0*2*1" && Partida.Fila("heroe", "items", "0") == "4*0"
+			&& Partida.Fila("heroe", "player", "playerCoins") == "" + (monedas + 50), 2f);
 	}
 
 	[Fact]
@@ -294,7 +307,9 @@ public class InterfazTests {
 		Clic(700, 612);
 		Assert.True(Partida.EnPantalla("Armor: 35"));
 		Tocar("Inventory");
-		Clic(452, 272);
+		Assert.False(Partida.EnPantalla("Your Inventory is Empty!"));
+		Assert.True(Dibujado("potionHealth"));
+		Tocar("<capLeather>");
 		Tocar("EQUIP");
 		Tocar("ACCEPT");
 		Assert.True(Dibujado("capLeather") && !Dibujado("helmetIron"));
@@ -342,7 +357,7 @@ public class InterfazTests {
 		Clic(menuX, opcionesY);
 		Assert.False(Partida.EnPantalla("Follow Char."));
 		Tocar("Fields");
-		Assert.True(Partida.EnPantalla("Objetive: 1/2"));
+		Assert.True(Partida.EnPantalla("Bring two goblin ears from the fields."));
 		Assert.NotNull(GUIController.npcConversarController);
 		Tecla(KeyCode.Escape);
 		Assert.Null(GUIController.npcConversarController);
@@ -356,13 +371,13 @@ public class InterfazTests {
 	[Fact]
 	public void RecogerYDestruirObjetosLlegaAlServidorYAvisa() {
 		Entrar();
-		Objeto(4).CogerItem(1);
+		Objeto(3).CogerItem(1);
 		Engine.Frame();
-		Assert.Contains(GUI.drawn, d => d.text == "Ear");
-		Partida.Hasta(() => Partida.Fila("heroe", "items", "4") == "1*0", 2f);
-		Assert.True(Objeto(4).DestruirItem(1));
+		Assert.Contains(GUI.drawn, d => d.text == "Sword");
+		Partida.Hasta(() => Partida.Fila("heroe", "items", "3") == "1*0", 2f);
+		Assert.True(Objeto(3).DestruirItem(1));
 		Engine.Frame();
-		Assert.True(Partida.EnPantalla("Destroyed Goblin Ear"));
-		Partida.Hasta(() => Partida.Fila("heroe", "items", "4") == "0*0", 2f);
+		Assert.True(Partida.EnPantalla("Destroyed Long Sword"));
+		Partida.Hasta(() => Partida.Fila("heroe", "items", "3") == "0*0", 2f);
 	}
 }
