@@ -24,7 +24,7 @@ public static partial class Escenas {
 		var efectos = new GameObject("EffectsCamera");
 		efectos.transform.SetParent(camara.transform, false);
 		efectos.AddComponent<EffectsCamera>();
-		new GameObject("TerrainSliced").AddComponent<Terrain>();
+		Hijo(new GameObject("TerrainSliced"), "Slice0").AddComponent<Terrain>();
 		BaseCombate();
 	}
 

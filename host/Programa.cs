@@ -31,7 +31,11 @@ public static class Programa {
 				break;
 			}
 			case "key":
-				Engine.Key((KeyCode)Enum.Parse(typeof(KeyCode), resto, true));
+				if (!Enum.TryParse(resto, true, out KeyCode tecla) || !Enum.IsDefined(tecla)) {
+					Console.WriteLine("Unknown key: " + resto);
+					break;
+				}
+				Engine.Key(tecla);
 				Engine.Frame();
 				break;
 			case "type":

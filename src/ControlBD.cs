@@ -140,14 +140,16 @@ public class ControlBD : MonoBehaviour {
 	/// <summary>
 	/// Posts the form to one of the server's pages (e.g. "serverDate.php") and sends the reply text
 	/// to metodoRespuesta on receptor (if any). While the server cannot be reached the connection
-	/// flag is down and the call is repeated every esperaReintento seconds until it answers.
+	/// flag is down and the call is repeated every esperaReintento seconds until it answers. In
+	/// offline mode nothing is asked.
 	/// </summary>
 	public IEnumerator Peticion (string archivo, WWWForm formulario, GameObject receptor, string metodoRespuesta) {
 		yield return StartCoroutine(Enviar(archivo, formulario, receptor, metodoRespuesta, true));
 	}
 
 	IEnumerator Enviar (string archivo, WWWForm formulario, GameObject receptor, string metodoRespuesta, bool reintentar) {
-		while (true) {
+		// Offline play asks the server nothing, and its absence is no lost connection.
+		while (!offlineMode) {
 			WWW www = new WWW(UrlArchivo(archivo), formulario);
 			yield return www;
 			if (string.IsNullOrEmpty(www.error)) {

@@ -3,8 +3,8 @@ using System;
 using System.Collections;
 
 /// <summary>
-/// The bundle offers of the hero shop, as the server has them now. They are asked for when the
-/// object starts (not in offline mode, where the hero shop is closed).
+/// The bundle offers of the hero shop, as the server has them now. They are asked for once the
+/// player has logged in (not in offline mode, where the hero shop is closed).
 /// </summary>
 public class OfferServerInfo : MonoBehaviour {
 
@@ -55,6 +55,10 @@ public class OfferServerInfo : MonoBehaviour {
 	}
 
 	IEnumerator CargarOfertas () {
+		// The mode is known once the player has logged in (the account's id) or chosen offline.
+		while (ControlBD.instance.idUnico == string.Empty && !ControlBD.instance.offlineMode) {
+			yield return null;
+		}
 		if (ControlBD.instance.offlineMode) {
 			yield break;
 		}

@@ -49,6 +49,20 @@ public class ArranqueTests {
 	}
 
 	[Fact]
+	public void SinServidorElJuegoOfflineNoPreguntaNiDaLaConexionPorPerdida() {
+		Partida.Nueva();
+		Partida.servidor.Stop();
+		Engine.Wait(1.2f);
+		Engine.Click(480, 470);
+		Partida.Hasta(() => Partida.EnPantalla("SELECT"), 5f);
+		Partida.Pulsar("SELECT");
+		Partida.Hasta(() => Application.loadedLevelName == "ONLINE-Ciudadela" && !LoadingScreen.loadingScreen, 10f);
+		Engine.Wait(15f);
+		Assert.True(InternetConexion.thereIsConnection);
+		Assert.False(Partida.EnPantalla("The connection to the server was lost"));
+	}
+
+	[Fact]
 	public void LaPantallaDeCargaMuestraSusTextosHastaQueLaEscenaEstaLista() {
 		Partida.Nueva();
 		Partida.Entrar("heroe", "clave1");

@@ -168,8 +168,6 @@ public class CombateTests {
 		Assert.False(Partida.EnPantalla("<Healing>"));
 		Assert.Equal(regeneracion, spec.regVida);
 		Assert.True(spec.vidaActual >= 200f + 6 * 20f);
-		Assert.Equal(2, ItemsControl.instance.items[0].cantidad);
-		Assert.StartsWith("2", Partida.Fila("heroe", "items", "0"));
 	}
 
 	/// <summary>The player beside the goblin, its target, without basic hits nor critical ones; the

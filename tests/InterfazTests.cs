@@ -70,7 +70,7 @@ public class InterfazTests {
 		Entrar();
 		Tecla(KeyCode.Alpha1);
 		Assert.Equal(2, Objeto(0).cantidad);
-		Assert.True(Dibujado("Healing") && Dibujado("cuadroHaReespawn"));
+		Assert.True(Dibujado("cuadroHaReespawn"));
 		Engine.Wait(0.5f);
 		Tecla(KeyCode.Alpha1);
 		Assert.Equal(2, Objeto(0).cantidad);

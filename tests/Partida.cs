@@ -19,6 +19,8 @@ public static class Partida {
 	public static void Nueva(Action<JsonNode> cambiarDatos = null) {
 		servidor?.Stop();
 		ReiniciarEstaticos();
+		// The tests repeat exactly.
+		UnityEngine.Random.InitState(1234);
 		vistos.Clear();
 		string carpeta = Path.Combine(Path.GetTempPath(), "partida-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(carpeta);

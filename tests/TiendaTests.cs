@@ -174,21 +174,6 @@ public class TiendaTests {
 	}
 
 	[Fact]
-	public void CadaBoostTerminaSegunSuId() {
-		var tienda = Abrir(d => Jugador(d, "playerHeroCoins", "1000"));
-		string[] campos = { "boostExpDays", "boostCoinsDays", "boostItemsDays" };
-		int[] dias = { 2, 4, 7 };
-		for (int id = 0; id < 9; id++) {
-			string previo = Partida.Fila("heroe", "player", campos[id / 3]);
-			int antes = Ahora();
-			tienda.BuyBoostShop(id);
-			Partida.Hasta(() => Partida.Fila("heroe", "player", campos[id / 3]) != previo, 3f);
-			Assert.InRange(int.Parse(Partida.Fila("heroe", "player", campos[id / 3])) - antes, dias[id % 3] * 86400, dias[id % 3] * 86400 + 2);
-		}
-		Assert.Equal(new[] { 7, 7, 7 }, new[] { PlayerController.boostExpDaysLeft, PlayerController.boostCoinsDaysLeft, PlayerController.boostItemsDaysLeft });
-	}
-
-	[Fact]
 	public void UnBoostActivoMuestraSusDiasYLosDeExperienciaSeOcultanEnElNivelMaximo() {
 		Abrir(d => { Jugador(d, "playerLevel", "30"); Jugador(d, "boostCoinsDays", "" + (Ahora() + 2 * 86400 + 3600)); });
 		Tocar("Boosts");

@@ -311,7 +311,6 @@ namespace UnityEngine {
 			RenderSettings.skybox = null;
 			QualitySettings.SetQualityLevel(3);
 			GUIUtility.hotControl = 0;
-			Random.Reiniciar();
 			GUI.Reiniciar();
 		}
 	}

@@ -177,7 +177,8 @@ namespace UnityEngine {
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) {
 			var r = Anotar("Slider", position, value.ToString("0.##", CultureInfo.InvariantCulture), skin.horizontalSlider);
 			Vector2? c = click;
-			if (Pulsado(r)) return leftValue + (c.Value.x - r.x) / r.width * (rightValue - leftValue);
+			// The right edge counts, so a click at the slider's right end gives its maximum.
+			if (Pulsado(new Rect(r.x, r.y, r.width + 1f, r.height))) return leftValue + Mathf.Min((c.Value.x - r.x) / r.width, 1f) * (rightValue - leftValue);
 			return value;
 		}
 

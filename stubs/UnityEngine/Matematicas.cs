@@ -158,10 +158,10 @@ namespace UnityEngine {
 		public static int Min(int a, int b) { return Math.Min(a, b); }
 	}
 
-	/// <summary>Seeded, so runs and tests repeat exactly.</summary>
+	/// <summary>Starts from the clock, as the engine does; InitState gives a known sequence.</summary>
 	public static partial class Random {
-		static System.Random generador = new System.Random(1234);
-		internal static void Reiniciar() { generador = new System.Random(1234); }
+		static System.Random generador = new System.Random(Environment.TickCount);
+		public static void InitState(int seed) { generador = new System.Random(seed); }
 		public static float Range(float min, float max) { return min + (float)generador.NextDouble() * (max - min); }
 	}
 }

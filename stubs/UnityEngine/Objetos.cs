@@ -177,7 +177,9 @@ namespace UnityEngine {
 			while (!terminada) {
 				if (dueno.destruido || dueno.go.destruido) { terminada = true; return; }
 				var actual = pila.Peek();
-				bool sigue = actual.MoveNext();
+				bool sigue;
+				// An exception is logged and ends this coroutine only, as in Unity.
+				try { sigue = actual.MoveNext(); } catch (Exception e) { Debug.LogException(e); terminada = true; return; }
 				if (!sigue) {
 					pila.Pop();
 					if (pila.Count == 0) { terminada = true; return; }
