@@ -28,7 +28,7 @@ public class ColisionHabilidad : MonoBehaviour {
 	void ControlColision (Collider otherCollider, GlobalCollision.Colisiones.TipoColision momento) {
 		CharInvo tocado = otherCollider.GetComponent<CharInvo> ();
 		SpellOnlineValues valores = GetComponent<SpellOnlineValues> ();
-		if (tocado == null || tocado.charSpec == null || valores.objetoInvocador == null || GlobalCollision.instance == null) {
+		if (tocado == null || valores.objetoInvocador == null) {
 			return;
 		}
 		string nombreHabilidad = name.Contains ("-") ? name.Substring (0, name.LastIndexOf ('-')) : name;
