@@ -84,8 +84,8 @@ public class AIEnemies : MonoBehaviour {
 				}
 				if (!basicAtack.enCombate && combateActivado) {
 					// Regenerates an eighth of total health per second, but only once the enemy
-					// has fought. With vidaTotal 800, that is 100 per second.
-					charSpec.vidaActual += (charSpec.vidaTotal / 8) * Time.deltaTime;
+					// has fought. With vidaTotal 800, that is 100 per second, up to vidaTotal.
+					charSpec.vidaActual = Mathf.Min(charSpec.vidaActual + (charSpec.vidaTotal / 8) * Time.deltaTime, charSpec.vidaTotal);
 				} else {
 					if (basicAtack.enCombate) {
 						combateActivado = true;

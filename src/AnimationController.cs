@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class AnimationController : MonoBehaviour {
 
-	public AnimationClip[] animaciones = new AnimationClip[7];
+	public AnimationClip[] animaciones = new AnimationClip[10];
 	public bool enemy = false;
 
 	GameObject mainPlayer;

@@ -167,7 +167,7 @@ public class BasicAtack : MonoBehaviour {
 				
 				//SOnido para el atake critico
 				if(criticAtackSound.Length > 0){
-					SoundManager.PlaySFX(SoundManager.Load(criticAtackSound[(int)Random.Range(0f,(float)criticAtackSound.Length)]),0.7f,0.4f);
+					SoundManager.PlaySFX(SoundManager.Load(criticAtackSound[Random.Range(0,criticAtackSound.Length)]),0.7f,0.4f);
 				}
 				
 				if(proyectilCritico){
@@ -181,12 +181,16 @@ public class BasicAtack : MonoBehaviour {
 				
 				//SOnido para el atake normal
 				if(atackSound.Length > 0){
-					SoundManager.PlaySFX(SoundManager.Load(atackSound[(int)Random.Range(0f,(float)atackSound.Length)]),0.7f,0.4f);
+					SoundManager.PlaySFX(SoundManager.Load(atackSound[Random.Range(0,atackSound.Length)]),0.7f,0.4f);
 				}
 				
 				if(proyectil){
 					yield return StartCoroutine(InvocarProyectil(proyectil, objetivoAtack, transform.position, transform.rotation));
 				}
+			}
+			// A target destroyed while the projectile flew takes no hit.
+			if(objetivoAtack == null){
+				yield break;
 			}
 			float danioObjetivo = objetivoAtack.GetComponent<CharInvo>().charSpec.DamageReceived(charSpec.ataque, charSpec.poderHechizos, criticoFinal, CharSpec.Habilidades.DamageTypes.fisico, false);
 
@@ -249,6 +253,9 @@ public class BasicAtack : MonoBehaviour {
 		// The delay scales with attack speed: velocidadAtaque 1.2 with delayProyectile 0.5 waits
 		// 0.6 seconds.
 		yield return StartCoroutine(HerramientasSistema.instance.WaitForRealSeconds(charSpec.velocidadAtaque*delayProyectile));
+		if(objetivo == null){
+			yield break;
+		}
 
 		// Receivers read this array by position; Proyectile.Start takes the target's view ID from
 		// index 6, so keep the order.
@@ -300,7 +307,7 @@ public class BasicAtack : MonoBehaviour {
 		GameObject objetivoAtack = objetivo;
 		AIEnemies IARolando = transform.parent.FindChild("AI").GetComponent<AIEnemies>();
 		string[] totalEleccionesAI = IARolando.listaPlayersARango.Split('/');
-		int numeroRandom = (int)CRandom.Range(0, totalEleccionesAI.Length-1);
+		int numeroRandom = (int)CRandom.Range(0, totalEleccionesAI.Length);
 		string jugadorPicado;
 		jugadorPicado = totalEleccionesAI[numeroRandom].Trim('#');
 		try {

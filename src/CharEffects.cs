@@ -4,11 +4,10 @@ using System.Collections.Generic;
 
 public class CharEffects : MonoBehaviour {
     /// <summary>
-    /// Static, so every CharEffects instance shares one counter. Each stun takes the next value as
-    /// its ticket, and only the stun holding the latest ticket may clear pararMovimiento when it
-    /// expires.
+    /// One counter per character. Each stun takes the next value as its ticket, and only the stun
+    /// holding the latest ticket may clear pararMovimiento when it expires.
     /// </summary>
-    private static int stunMasReciente= 0;
+    private int stunMasReciente= 0;
     CharInvo charInvo;
     CharSpec charSpec;
     EffectsCamera effectsCamera;
@@ -136,14 +135,14 @@ public class CharEffects : MonoBehaviour {
     }
 
     /// <summary>
-    /// Stops only the first slot with this name. One-shot BasicEffect coroutines run apart from
-    /// hilo, so their revert still happens after the full duration.
+    /// Stops only the first running slot with this name. One-shot BasicEffect coroutines run apart
+    /// from hilo, so their revert still happens after the full duration.
     /// </summary>
     public void EliminarEfecto(string nombreEfecto)
     {
         for (int i = 0; i < effects.Length; i++)
         {
-            if (effects[i] != null && effects[i].name == nombreEfecto)
+            if (effects[i] != null && effects[i].activado && effects[i].name == nombreEfecto)
             {
                 effects[i].activado = false;
                 StopCoroutine(controlEfectos[i].hilo);
@@ -152,15 +151,15 @@ public class CharEffects : MonoBehaviour {
         }
     }
     /// <summary>
-    /// idEfecto indexes the template list in EffectsControl. The slot is matched by the template's
-    /// name.
+    /// idEfecto indexes the template list in EffectsControl. The running slot is matched by the
+    /// template's name.
     /// </summary>
     public void EliminarEfecto(int idEfecto, bool efectoDeEffectsControl)
     {
         for (int i = 0; i < effects.Length; i++)
         {
             
-            if (effects[i] != null && effects[i].name == effectsControl.effects[idEfecto].name)
+            if (effects[i] != null && effects[i].activado && effects[i].name == effectsControl.effects[idEfecto].name)
             {
                 effects[i].activado = false;
                 StopCoroutine(controlEfectos[i].hilo);

@@ -98,7 +98,8 @@ using UnityEditor;
             basicAtack.activado=false;
 			yield return StartCoroutine (HerramientasSistema.instance.WaitForRealSeconds (3.6f));
             basicAtack.activado=true;
-			GameObject habilidadInvocada = InvocarHabilidad (H_TormentaElectrica, basicAtack.objetivo, basicAtack.objetivo.transform.position, Quaternion.Euler (0f, 0f, 0f));
+			// With no target left, the storm falls where the caster stands.
+			GameObject habilidadInvocada = InvocarHabilidad (H_TormentaElectrica, basicAtack.objetivo, basicAtack.objetivo != null ? basicAtack.objetivo.transform.position : transform.position, Quaternion.Euler (0f, 0f, 0f));
 			yield return StartCoroutine (HerramientasSistema.instance.WaitForRealSeconds (3.4f));
 			animaciones.ForceChangeState (AnimationController.Estados.walk);
 			yield return StartCoroutine (HerramientasSistema.instance.WaitForRealSeconds (10f));
@@ -169,6 +170,7 @@ using UnityEditor;
 			}
 			yield return StartCoroutine (HerramientasSistema.instance.WaitForRealSeconds (0.4f));       
 			animaciones.ChangeState (AnimationController.Estados.walk);
+			charSpec.habilidades [2].activa = false;
 			yield return StartCoroutine (HerramientasSistema.instance.WaitForRealSeconds (1.5f));
 			if (GameLogic.connected) {
 				PhotonNetwork.Destroy (habilidadInvocada);

@@ -156,7 +156,7 @@ public class ItemsControl : MonoBehaviour {
         itemsConsumibles = new Items[numTotal];
         int j = 0;
         for (int i = 0; i < items.Length; i++) {
-            if ((items[i].itemType == Items.ItemType.consumible && items[i].cantidad > 0) || (items[i].objetoConEfecto && items[i].equipado)) {
+            if ((items[i].itemType == Items.ItemType.consumible && items[i].cantidad > 0 && items[i].objetoConEfecto) || (items[i].objetoConEfecto && items[i].equipado)) {
 				try{
 	                itemsConsumibles[j] = items[i];
 	                j++;
@@ -281,10 +281,9 @@ public class ItemsControl : MonoBehaviour {
         }
 
 		public bool ComprarItem(int valor){
-			// Only the current count is checked against maxCantidad, not count plus valor. With
-			// the default maxCantidad of -1 this is never true, so the item can't be bought or
-			// looted.
-			if (cantidad < maxCantidad) {
+			// The count plus valor must stay within maxCantidad. With the default maxCantidad of -1
+			// this is never true, so the item can't be bought or looted.
+			if (cantidad + valor <= maxCantidad) {
 				if (PlayerController.instance.GetPlayerCoins () >= itemPrice * valor) {
 					cantidad += valor;
 					// Coins are taken as itemPrice * valor. Example: price 50, valor 2 takes 100.
@@ -410,7 +409,7 @@ public class ItemsControl : MonoBehaviour {
 						LootNotify.instance.GenerarLootWindow (itemShortTitle, itemImage, 5.0f);
 					}
 				}
-				if (cantidad < maxCantidad) {
+				if (cantidad + valor <= maxCantidad) {
 					cantidad += valor;
                     ItemsControl.instance.ActualizarConsumibles();
                     ActualizarServidor();

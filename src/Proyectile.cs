@@ -64,7 +64,7 @@ public class Proyectile : Photon.MonoBehaviour {
 	}
 
 	void ErrorDestroy(){
-		if(GameLogic.connected){
+		if(GameLogic.connected && photonView.isMine){
 			PhotonNetwork.Destroy(gameObject);	
 		}else{
 			Destroy(gameObject);
@@ -73,8 +73,9 @@ public class Proyectile : Photon.MonoBehaviour {
 
 	void DestroyItem(){
 		if(impactEffect != null){
+			// Online, only the owner spawns the networked impact, which reaches every client.
 			if(GameLogic.connected){
-				PhotonNetwork.Instantiate(impactEffect.name, transform.position, transform.rotation, 0);
+				if(photonView.isMine) PhotonNetwork.Instantiate(impactEffect.name, transform.position, transform.rotation, 0);
 			}else{
 				Instantiate(impactEffect, transform.position, transform.rotation);
 			}

@@ -67,6 +67,8 @@ public class UpdaterBD : MonoBehaviour {
 
 
 		else if (inToStart && MissionsControl.inToStart && ItemsControl.inToStart && EnemiesControl.inToStart) { //Una vez se ha terminado de reorganizar
+			// Cleared so the scene is opened once, not again on every later frame.
+			inToStart = false;
 			estadoActual = "All Done!";
 			microEstadoActual = "Building your World...";
 			// Offline mode without beta access goes to a random room and never uses the saved

@@ -147,7 +147,7 @@ public class CombateTests {
 		Engine.Wait(10f);
 		Assert.InRange(Spec(goblin).vidaActual, 100f, 130f);
 		Engine.Wait(7f);
-		Assert.True(Spec(goblin).vidaActual >= 400f);
+		Assert.Equal(400f, Spec(goblin).vidaActual);
 		// Idle, it wanders around its home at half speed.
 		Partida.Hasta(() => Vector3.Distance(goblin.transform.position, inicio) > 1f, 20f);
 		Assert.Equal(2f, Spec(goblin).velocidadMovimiento);
@@ -251,6 +251,31 @@ public class CombateTests {
 		Engine.Frames(2);
 		Assert.Equal(340f, goblin.vidaActual, 2);
 		Assert.Equal(vida - terremoto, jugador.vidaActual, 2);
+	}
+
+	[Fact]
+	public void ElDobleGolpeTomaAlAzarAUnJugadorEnVistaYDejaLibreLaHabilidad() {
+		JuntoAlGoblinSinGolpes();
+		var ataque = Del<BasicAtack>(Goblin);
+		Assert.Contains(Jugador, Enumerable.Range(0, 20).Select(_ => ataque.ObjetivoAleatorio()));
+		var hechizos = Goblin.transform.FindChild("HabilidadesMethods").GetComponent<EnemySpells>();
+		hechizos.H_BarbarianDouble = Engine.Prefab("VisualCuracion");
+		hechizos.StartCoroutine("H_Barbarian_Double", Del<CharSpec>(Goblin).gameObject);
+		Engine.Frame();
+		Assert.False(Spec(Goblin).HabilidadesActivas());
+		Engine.Wait(2.5f);
+		Assert.True(Spec(Goblin).HabilidadesActivas());
+	}
+
+	[Fact]
+	public void LaTormentaSinObjetivoCaeDondeEstaQuienLaLanza() {
+		Mundo();
+		var hechizos = Goblin.transform.FindChild("HabilidadesMethods").GetComponent<EnemySpells>();
+		hechizos.H_TormentaElectrica = Engine.Prefab("VisualCuracion");
+		Assert.Null(Del<BasicAtack>(Goblin).objetivo);
+		hechizos.StartCoroutine("TormentaElectica", Del<CharSpec>(Goblin).gameObject);
+		Engine.Wait(3.7f);
+		Assert.NotNull(GameObject.Find("VisualCuracion-25"));
 	}
 
 	[Fact]
@@ -386,6 +411,22 @@ public class CombateTests {
 		Assert.True(spec.pararMovimiento);
 		Engine.Wait(1f);
 		Assert.False(spec.pararMovimiento);
+
+		// Each character counts its own stuns: the player's takes nothing from the goblin's.
+		efectos.GenerarEfecto(Efectos.effects[2], 1, 0f, 0f, 0f);
+		Engine.Wait(1f);
+		Del<CharEffects>(Jugador).GenerarEfecto(Efectos.effects[2], 1, 0f, 0f, 0f);
+		Engine.Wait(1.5f);
+		Assert.False(spec.pararMovimiento);
+	}
+
+	[Fact]
+	public void LaBarraDeConsumiblesLlevaSoloLosQueTienenEfecto() {
+		Mundo();
+		ItemsControl.instance.items[0].objetoConEfecto = false;
+		ItemsControl.instance.items[1].cantidad = 1;
+		ItemsControl.instance.ActualizarConsumibles();
+		Assert.Equal(new[] { "Mana Potion" }, ItemsControl.instance.itemsConsumibles.Select(i => i.name));
 	}
 
 	[Fact]

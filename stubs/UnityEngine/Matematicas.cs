@@ -163,5 +163,7 @@ namespace UnityEngine {
 		static System.Random generador = new System.Random(Environment.TickCount);
 		public static void InitState(int seed) { generador = new System.Random(seed); }
 		public static float Range(float min, float max) { return min + (float)generador.NextDouble() * (max - min); }
+		/// <summary>Whole numbers leave max out.</summary>
+		public static int Range(int min, int max) { return max > min ? generador.Next(min, max) : min; }
 	}
 }
