@@ -191,8 +191,8 @@ public class ArenaWindow : Windows
 
     public void MyOnGUI()
     {
-        // The server-full wait ticks down only through this method.
-        if (this.servidorLlenoMaxCCU)
+        // The server-full wait ticks down only through this method, on the frame's repaint pass.
+        if (this.servidorLlenoMaxCCU && Event.current.type == EventType.Repaint)
         {
             this.timeToConnectCCU -= 1f * Time.deltaTime;
         }
@@ -535,7 +535,7 @@ public class ArenaWindow : Windows
                         PhotonNetwork.Disconnect();
                     }
                 }
-                else if (this.pagination_actual == 1)
+                else if (this.pagination_actual >= 1)
                 {
                     GUI.Label(this.rectaShowArenas, string.Concat(new object[]
                     {
@@ -731,9 +731,10 @@ public class ArenaWindow : Windows
                             this.separadorDatosRoom
                         })[2] == this.identificadorOnline)
                         {
-                            num5++;
+                            num5 = j + 1;
                         }
                     }
+                    // The pages run to the last matching room, two list slots a page.
                     this.DrawPagination(num5, 2);
                     GUI.DrawTexture(this.buttonRectDisconnect, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.buttonAction_0));
                     GUI.Label(this.buttonRectDisconnect, "DISCONNECT", "ButtonShop");
@@ -799,7 +800,7 @@ public class ArenaWindow : Windows
         // the level, so a countdown started earlier and then re-armed cannot fire twice. The
         // player count is checked again because someone may have left during the wait.
         yield return base.StartCoroutine(HerramientasSistema.instance.WaitForRealSeconds(time));
-        if (PhotonNetwork.room.playerCount >= PhotonNetwork.room.maxPlayers && rutinaNumber == this.rutinaEmpezarPartida)
+        if (PhotonNetwork.inRoom && PhotonNetwork.room.playerCount >= PhotonNetwork.room.maxPlayers && rutinaNumber == this.rutinaEmpezarPartida)
         {
             // Hiding and closing the room before the load keeps new players from joining a match
             // that is already starting.
@@ -1017,7 +1018,7 @@ public class ArenaWindow : Windows
             }
             try
             {
-                this.tipoArenaJuego = (ArenaWindow.TiposArenaJuegos)int.Parse(PhotonNetwork.room.name.Split(new char[]
+                this.tipoArenaJuego = (ArenaWindow.TiposArenaJuegos)Enum.Parse(typeof(ArenaWindow.TiposArenaJuegos), PhotonNetwork.room.name.Split(new char[]
                 {
                     this.separadorDatosRoom
                 })[4]);
@@ -1079,6 +1080,9 @@ public class ArenaWindow : Windows
     {
         if (this.activeMenu)
         {
+            // Back to the online buttons.
+            this.procesandoNetwork = false;
+            this.estadoOnline = EstadosOnline.nulo;
             Debug.Log("OnPhotonJoinRoomFailed got called. This can happen if the room is not existing or full or closed.");
         }
     }

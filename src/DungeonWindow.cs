@@ -75,8 +75,8 @@ public class DungeonWindow : Windows {
     {
 
         //utilities
-        if(servidorLlenoMaxCCU){
-            // The wait counts down only while the server-full screen is in effect.
+        if(servidorLlenoMaxCCU && Event.current.type == EventType.Repaint){
+            // The wait counts down only while the server-full screen is in effect, once a frame.
             timeToConnectCCU -= 1.0f * Time.deltaTime;
         }
 
@@ -847,12 +847,13 @@ public class DungeonWindow : Windows {
                         {
                             if (PhotonNetwork.GetRoomList()[i].name.Split(separadorDatosRoom)[2] == identificadorOnline)
                             {
-                                numeroArenas++;
+                                numeroArenas = i + 1;
                             }
                         }
 
-                        // The page count covers only rooms with the "pve" identifier.
-                        DrawPagination(numeroArenas, 6);
+                        // The pages run to the last room with the "pve" identifier, two list slots
+                        // a page, as the list above walks them.
+                        DrawPagination(numeroArenas, 2);
 
                         GUI.DrawTexture(buttonRectDisconnect, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.buttonAction_0));
                         GUI.Label(buttonRectDisconnect, "DISCONNECT", "ButtonShop");
@@ -944,7 +945,7 @@ public class DungeonWindow : Windows {
         }
 
         //Con un solo jugador no se espera
-        if (PhotonNetwork.room.playerCount >= PhotonNetwork.room.maxPlayers && rutinaNumber == rutinaEmpezarPartida
+        if (PhotonNetwork.inRoom && PhotonNetwork.room.playerCount >= PhotonNetwork.room.maxPlayers && rutinaNumber == rutinaEmpezarPartida
             && !escenaLeidaPVEInsert)
         {
             escenaLeidaPVEInsert = true;
@@ -1216,7 +1217,7 @@ public class DungeonWindow : Windows {
 
             try
             {
-                tipoDungeonJuego = (TiposDungeonJuegos)(int.Parse(PhotonNetwork.room.name.Split(separadorDatosRoom)[4]));
+                tipoDungeonJuego = (TiposDungeonJuegos)(System.Enum.Parse(typeof(TiposDungeonJuegos), PhotonNetwork.room.name.Split(separadorDatosRoom)[4]));
             }
             catch
             {
@@ -1273,10 +1274,13 @@ public class DungeonWindow : Windows {
         }
     }
     // Called when the user couldn't join a room because the room is closed or full or started.
+    // The window goes back to its online buttons.
     public void OnPhotonJoinRoomFailed()
     {
         if (activeMenu)
         {
+            procesandoNetwork = false;
+            estadoOnline = EstadosOnline.nulo;
             Debug.Log("OnPhotonJoinRoomFailed got called. This can happen if the room is not existing or full or closed.");
         }
     }
@@ -1332,7 +1336,7 @@ public class DungeonWindow : Windows {
             pagination_actual = 0;
 
             PhotonNetwork.Disconnect();
-            CloseMenu();
+            if (activeMenu) CloseMenu();
 
         }
 

@@ -39,10 +39,10 @@ public class LoadingScreen : MonoBehaviour {
 	}
 
 	public static void LoadLevel(string levelName) {
-		levelLeidoCorrectamente = false;
-		// A request made while a load is running is ignored, though levelLeidoCorrectamente is
-		// still reset.
+		// A request made while a load is running is ignored and leaves levelLeidoCorrectamente
+		// as it is.
 		if(!loadingScreen) {
+			levelLeidoCorrectamente = false;
 			instance.StartCoroutine(instance.LoadLevelCoroutine(levelName));
 		}
 	}

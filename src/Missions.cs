@@ -376,6 +376,7 @@ public class Missions : Windows {
       }
       catch {
       }
+      npcInMenu = null;
       ConfiguracionGeneral.interfazInGame = false;
    }
 

@@ -239,6 +239,8 @@ public class Shop : Windows
 	{
 		items_in_inventory[itemInSellSend].VenderItem(1);
 		StartCoroutine(LoadItemsInventory());
+		// A shorter list may end before the page shown.
+		pagination_actual = Mathf.Min(pagination_actual, (items_in_inventory.Length - 1) / 6);
 		pestaniaSeleccionada = 2;
 	}
 

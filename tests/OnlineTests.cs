@@ -66,24 +66,66 @@ public class OnlineTests {
 		Partida.Nueva();
 		Partida.Entrar("heroe", "clave1");
 		PhotonNetwork.AddListedRoom("otro-0-pve-4-0", 4, "otro");
-		PhotonNetwork.AddListedRoom("rival-1-pvp-3-0", 3, "rival");
 		PhotonNetwork.AddListedRoom("Guest7-0-tournament-10-0", 10, "Guest7");
+		PhotonNetwork.AddListedRoom("rival-1-pvp-3-0", 3, "rival");
 		AbrirDesdeMas(0);
 		Etiqueta("Online");
 		Etiqueta("FIND");
 		Partida.Hasta(() => Partida.EnPantalla("List of Rooms"), 2f);
+		// Two list slots a page: the pvp room is the third, on page 2.
+		Assert.False(Partida.EnPantalla("Ruin 1/3"));
+		PaginaSiguiente(GUIController.arenaWindow);
 		Assert.True(Partida.EnPantalla("Ruin 1/3"));
 		Assert.False(Partida.EnPantalla("Guest7"));
 		Assert.False(Partida.EnPantalla("otro"));
 
 		Etiqueta("PLAY");
-		Partida.Hasta(() => Partida.EnPantalla("Waiting Players"), 2f);
+		Partida.Hasta(() => Partida.EnPantalla("Connected Players 2/3"), 2f);
+		// The waiting view keeps the list's page; its first shows the arena.
+		Rect p = GUIController.arenaWindow.rectaPagination;
+		Clic(new Rect(p.x, p.y, p.width / 4, p.height));
+		Engine.Frame();
+		Assert.True(Partida.EnPantalla("Waiting Players"));
 		Assert.True(Partida.EnPantalla("Dead Ruin"));
 		Assert.False(PhotonNetwork.isMasterClient);
 		Assert.Equal(2, PhotonNetwork.room.playerCount);
 		Etiqueta("Options");
 		Assert.True(Partida.EnPantalla("Max Players: 3"));
 		Assert.True(Partida.EnPantalla("Game Mode: DeathBattle"));
+	}
+
+	[Fact]
+	public void LaListaDeMazmorrasPasaDeDosEnDosHastaLaUltimaSala() {
+		Partida.Nueva();
+		Partida.Entrar("heroe", "clave1");
+		foreach (string dueno in new[] { "Anabel", "Beatriz", "Cristina" }) PhotonNetwork.AddListedRoom(dueno + "-0-pve-4-0", 4, dueno);
+		AbrirDesdeMas(1);
+		Etiqueta("Online");
+		Etiqueta("FIND");
+		Partida.Hasta(() => Partida.EnPantalla("List of Rooms"), 2f);
+		Assert.True(Partida.EnPantalla("Beatriz"));
+		Assert.False(Partida.EnPantalla("Cristina"));
+		PaginaSiguiente(GUIController.dungeonWindow);
+		Assert.True(Partida.EnPantalla("Cristina"));
+		Assert.True(Partida.EnPantalla("2/2"));
+	}
+
+	[Fact]
+	public void AlAzarContraUnaSalaLlenaCadaVentanaVuelveASusBotones() {
+		Partida.Nueva();
+		Partida.Entrar("heroe", "clave1");
+		PhotonNetwork.AddListedRoom("lleno-0-pvp-1-0", 1, "lleno");
+		PhotonNetwork.AddListedRoom("llena-0-pve-1-0", 1, "llena");
+		foreach (int boton in new[] { 0, 1 }) {
+			AbrirDesdeMas(boton);
+			Etiqueta("Online");
+			Etiqueta("RANDOM");
+			Partida.Hasta(() => Partida.EnPantalla("Connecting"), 1f);
+			Partida.Hasta(() => Partida.EnPantalla("FIND"), 2f);
+			Assert.False(PhotonNetwork.inRoom);
+			Engine.Key(KeyCode.Escape);
+			Engine.Frames(2);
+		}
 	}
 
 	[Fact]

@@ -14,6 +14,14 @@ namespace UnityEngine {
 		public static int height = 720;
 	}
 
+	public enum EventType { Layout, Repaint }
+
+	/// <summary>The host runs one OnGUI pass a frame, which is its repaint pass.</summary>
+	public class Event {
+		public static readonly Event current = new Event();
+		public EventType type = EventType.Repaint;
+	}
+
 	public partial class Texture : Object {
 		public int width = 64;
 		public int height = 64;
