@@ -68,10 +68,7 @@ public class OnlineTests {
 		PhotonNetwork.AddListedRoom("otro-0-pve-4-0", 4, "otro");
 		PhotonNetwork.AddListedRoom("Guest7-0-tournament-10-0", 10, "Guest7");
 		PhotonNetwork.AddListedRoom("rival-1-pvp-3-0", 3, "rival");
-		AbrirDesdeMas(0);
-		Etiqueta("Online");
-		Etiqueta("FIND");
-		Partida.Hasta(() => Partida.EnPantalla("List of Rooms"), 2f);
+		ListaDeSalas(0);
 		// Two list slots a page: the pvp room is the third, on page 2.
 		Assert.False(Partida.EnPantalla("Ruin 1/3"));
 		PaginaSiguiente(GUIController.arenaWindow);
@@ -99,10 +96,7 @@ public class OnlineTests {
 		Partida.Nueva();
 		Partida.Entrar("heroe", "clave1");
 		foreach (string dueno in new[] { "Anabel", "Beatriz", "Cristina" }) PhotonNetwork.AddListedRoom(dueno + "-0-pve-4-0", 4, dueno);
-		AbrirDesdeMas(1);
-		Etiqueta("Online");
-		Etiqueta("FIND");
-		Partida.Hasta(() => Partida.EnPantalla("List of Rooms"), 2f);
+		ListaDeSalas(1);
 		Assert.True(Partida.EnPantalla("Beatriz"));
 		Assert.False(Partida.EnPantalla("Cristina"));
 		PaginaSiguiente(GUIController.dungeonWindow);
@@ -266,6 +260,14 @@ public class OnlineTests {
 		Rect r = GUIController.moreMenu.rectaBakcground;
 		Clic(new Rect(r.x + 150f, r.y + r.height / 6 * boton + 92f, r.width - 300f, r.height / 6));
 		Engine.Frame();
+	}
+
+	// FIND in a window of the More menu, up to its list of rooms.
+	static void ListaDeSalas(int boton) {
+		AbrirDesdeMas(boton);
+		Etiqueta("Online");
+		Etiqueta("FIND");
+		Partida.Hasta(() => Partida.EnPantalla("List of Rooms"), 2f);
 	}
 
 	static void PaginaSiguiente(Windows ventana) {
