@@ -641,7 +641,7 @@ public class ArenaWindow : Windows
                 // Rooms are listed only if at least one carries this window's mode tag in field 2.
                 // Otherwise the "no matches" panel is shown, and it updates as the lobby room list
                 // changes.
-                bool flag = false;
+                bool isRooms = false;
                 for (int i = 0; i < PhotonNetwork.GetRoomList().Length; i++)
                 {
                     if (PhotonNetwork.GetRoomList()[i].name.Split(new char[]
@@ -649,81 +649,81 @@ public class ArenaWindow : Windows
                         this.separadorDatosRoom
                     })[2] == this.identificadorOnline)
                     {
-                        flag = true;
+                        isRooms = true;
                         break;
                     }
                 }
-                if (flag)
+                if (isRooms)
                 {
                     GUI.Label(this.rectaShowArenasEspecial, "List of Rooms", "ArenaName");
                     // Two list entries per page. The index walks the full room list, so rooms
                     // whose mode tag is not identificadorOnline still use up a slot on the page
                     // even though nothing is drawn for them.
-                    int num3 = this.pagination_actual * 2;
-                    int num4 = 0;
-                    while (num3 < PhotonNetwork.GetRoomList().Length && num4 < 2)
+                    int iteracionListRooms = this.pagination_actual * 2;
+                    int contadorIconRoom = 0;
+                    while (iteracionListRooms < PhotonNetwork.GetRoomList().Length && contadorIconRoom < 2)
                     {
-                        if (PhotonNetwork.GetRoomList()[num3].name.Split(new char[]
+                        if (PhotonNetwork.GetRoomList()[iteracionListRooms].name.Split(new char[]
                         {
                             this.separadorDatosRoom
                         })[2] == this.identificadorOnline)
                         {
-                            // Column num4 % 2 with a 5 px gap, row num4 / 2 with a 10 px gap. With
-                            // at most 2 entries per page, both sit in one row.
-                            Rect rect2 = new Rect(this.itemBackgroundRectSpecial.x + (this.itemBackgroundRectSpecial.width * (float)(num4 % 2) + 5f * (float)(num4 % 2)), this.itemBackgroundRectSpecial.y + (this.itemBackgroundRectSpecial.height * (float)(num4 / 2) + 10f * (float)(num4 / 2)), this.itemBackgroundRectSpecial.width, this.itemBackgroundRectSpecial.height);
-                            GUI.DrawTexture(rect2, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.backgroundItem));
+                            // Column contadorIconRoom % 2 with a 5 px gap, row contadorIconRoom / 2 with a
+                            // 10 px gap. With at most 2 entries per page, both sit in one row.
+                            Rect itemRect = new Rect(this.itemBackgroundRectSpecial.x + (this.itemBackgroundRectSpecial.width * (float)(contadorIconRoom % 2) + 5f * (float)(contadorIconRoom % 2)), this.itemBackgroundRectSpecial.y + (this.itemBackgroundRectSpecial.height * (float)(contadorIconRoom / 2) + 10f * (float)(contadorIconRoom / 2)), this.itemBackgroundRectSpecial.width, this.itemBackgroundRectSpecial.height);
+                            GUI.DrawTexture(itemRect, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.backgroundItem));
                             // Rooms whose name lacks a numeric arena field, or whose index is
                             // outside arenas, throw here. A placeholder is drawn instead of an
                             // image.
                             try
                             {
-                                GUI.DrawTexture(rect2.SumarRectas(this.iconRectSpecial), ArenaImagesAtlas.instance.GetTexture(this.arenas[int.Parse(PhotonNetwork.GetRoomList()[num3].name.Split(new char[]
+                                GUI.DrawTexture(itemRect.SumarRectas(this.iconRectSpecial), ArenaImagesAtlas.instance.GetTexture(this.arenas[int.Parse(PhotonNetwork.GetRoomList()[iteracionListRooms].name.Split(new char[]
                                 {
                                     this.separadorDatosRoom
                                 })[1])].image));
                             }
                             catch
                             {
-                                GUI.Label(rect2.SumarRectas(this.iconRectSpecial), "LoadingImage", "LoadingImageSpecial");
+                                GUI.Label(itemRect.SumarRectas(this.iconRectSpecial), "LoadingImage", "LoadingImageSpecial");
                             }
-                            GUI.DrawTexture(rect2.SumarRectas(this.buttonRectSpecial), MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.buttonAction_0));
-                            GUI.Label(rect2.SumarRectas(this.buttonRectSpecial), "PLAY", "ButtonShopSpecial");
-                            if (GUI.Button(rect2.SumarRectas(this.buttonRectSpecial), string.Empty, ConfiguracionGeneral.instance.estiloEnBlanco))
+                            GUI.DrawTexture(itemRect.SumarRectas(this.buttonRectSpecial), MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.buttonAction_0));
+                            GUI.Label(itemRect.SumarRectas(this.buttonRectSpecial), "PLAY", "ButtonShopSpecial");
+                            if (GUI.Button(itemRect.SumarRectas(this.buttonRectSpecial), string.Empty, ConfiguracionGeneral.instance.estiloEnBlanco))
                             {
                                 SoundManager.PlaySFX(SoundManager.Load("UI Animate Hi-Pitch Appear (stereo)"), 1f);
                                 this.procesandoNetwork = true;
-                                PhotonNetwork.JoinRoom(PhotonNetwork.GetRoomList()[num3].name);
+                                PhotonNetwork.JoinRoom(PhotonNetwork.GetRoomList()[iteracionListRooms].name);
                             }
                             // The same parse is done again for the text, with its own fallback
                             // label, so a bad room name shows a placeholder rather than ending the
                             // GUI pass.
                             try
                             {
-                                GUI.Label(rect2.SumarRectas(this.textRectSpecial), PhotonNetwork.GetRoomList()[num3].name.Split(new char[]
+                                GUI.Label(itemRect.SumarRectas(this.textRectSpecial), PhotonNetwork.GetRoomList()[iteracionListRooms].name.Split(new char[]
                                 {
                                     this.separadorDatosRoom
                                 })[0], "NameShopSpecial");
-                                GUI.Label(rect2.SumarRectas(this.textRectSpecial), string.Concat(new object[]
+                                GUI.Label(itemRect.SumarRectas(this.textRectSpecial), string.Concat(new object[]
                                 {
-                                    this.arenas[int.Parse(PhotonNetwork.GetRoomList()[num3].name.Split(new char[]
+                                    this.arenas[int.Parse(PhotonNetwork.GetRoomList()[iteracionListRooms].name.Split(new char[]
                                     {
                                         this.separadorDatosRoom
                                     })[1])].name,
                                     " ",
-                                    PhotonNetwork.GetRoomList()[num3].playerCount,
+                                    PhotonNetwork.GetRoomList()[iteracionListRooms].playerCount,
                                     "/",
-                                    PhotonNetwork.GetRoomList()[num3].maxPlayers
+                                    PhotonNetwork.GetRoomList()[iteracionListRooms].maxPlayers
                                 }), "NameShopSpecialMini");
                             }
                             catch
                             {
-                                GUI.Label(rect2.SumarRectas(this.textRectSpecial), "Loading Offer...", "NameShopSpecial");
+                                GUI.Label(itemRect.SumarRectas(this.textRectSpecial), "Loading Offer...", "NameShopSpecial");
                             }
                         }
-                        num3++;
-                        num4++;
+                        iteracionListRooms++;
+                        contadorIconRoom++;
                     }
-                    int num5 = 0;
+                    int numeroRooms = 0;
                     for (int j = 0; j < PhotonNetwork.GetRoomList().Length; j++)
                     {
                         if (PhotonNetwork.GetRoomList()[j].name.Split(new char[]
@@ -731,11 +731,11 @@ public class ArenaWindow : Windows
                             this.separadorDatosRoom
                         })[2] == this.identificadorOnline)
                         {
-                            num5 = j + 1;
+                            numeroRooms = j + 1;
                         }
                     }
                     // The pages run to the last matching room, two list slots a page.
-                    this.DrawPagination(num5, 2);
+                    this.DrawPagination(numeroRooms, 2);
                     GUI.DrawTexture(this.buttonRectDisconnect, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.buttonAction_0));
                     GUI.Label(this.buttonRectDisconnect, "DISCONNECT", "ButtonShop");
                     if (GUI.Button(this.buttonRectDisconnect, string.Empty, ConfiguracionGeneral.instance.estiloEnBlanco))

@@ -842,18 +842,18 @@ public class DungeonWindow : Windows {
                         }
 
 
-                        int numeroArenas = 0;
+                        int numeroRooms = 0;
                         for (int i = 0; i < PhotonNetwork.GetRoomList().Length; i++)
                         {
                             if (PhotonNetwork.GetRoomList()[i].name.Split(separadorDatosRoom)[2] == identificadorOnline)
                             {
-                                numeroArenas = i + 1;
+                                numeroRooms = i + 1;
                             }
                         }
 
                         // The pages run to the last room with the "pve" identifier, two list slots
                         // a page, as the list above walks them.
-                        DrawPagination(numeroArenas, 2);
+                        DrawPagination(numeroRooms, 2);
 
                         GUI.DrawTexture(buttonRectDisconnect, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.buttonAction_0));
                         GUI.Label(buttonRectDisconnect, "DISCONNECT", "ButtonShop");
