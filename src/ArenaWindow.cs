@@ -545,30 +545,31 @@ public class ArenaWindow : Windows
                         PhotonNetwork.room.maxPlayers
                     }), "ArenaName");
                     // Page 1 starts at player 0. Each page shows up to 6 players.
-                    int num = (this.pagination_actual - 1) * 6;
-                    int num2 = 0;
-                    while (num < PhotonNetwork.playerList.Length && num2 < 6)
+                    int iteracionListUsers = (this.pagination_actual - 1) * 6;
+                    int contadorIcon = 0;
+                    while (iteracionListUsers < PhotonNetwork.playerList.Length && contadorIcon < 6)
                     {
-                        // Slot layout: the column is num2 / 2 and the row is num2 % 2, with 30 px
-                        // gaps, giving 2 rows by 3 columns. Example: num2 = 3 → column 1, row 1.
-                        Rect rect = new Rect(this.playersBackgroundRect.x + (this.playersBackgroundRect.width * (float)(num2 / 2) + 30f * (float)(num2 / 2)), this.playersBackgroundRect.y + (this.playersBackgroundRect.height * (float)(num2 % 2) + 30f * (float)(num2 % 2)), this.playersBackgroundRect.width, this.playersBackgroundRect.height);
-                        GUI.DrawTexture(rect, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.backgroundUser));
-                        if (PhotonNetwork.playerList[num].isMasterClient)
+                        // Slot layout: the column is contadorIcon / 2 and the row is contadorIcon % 2,
+                        // with 30 px gaps, giving 2 rows by 3 columns. Example: contadorIcon = 3 →
+                        // column 1, row 1.
+                        Rect itemRect = new Rect(this.playersBackgroundRect.x + (this.playersBackgroundRect.width * (float)(contadorIcon / 2) + 30f * (float)(contadorIcon / 2)), this.playersBackgroundRect.y + (this.playersBackgroundRect.height * (float)(contadorIcon % 2) + 30f * (float)(contadorIcon % 2)), this.playersBackgroundRect.width, this.playersBackgroundRect.height);
+                        GUI.DrawTexture(itemRect, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.backgroundUser));
+                        if (PhotonNetwork.playerList[iteracionListUsers].isMasterClient)
                         {
-                            GUI.DrawTexture(rect.SumarRectas(this.rectaStarPlayerList), MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.starTick));
+                            GUI.DrawTexture(itemRect.SumarRectas(this.rectaStarPlayerList), MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.starTick));
                         }
                         // Only the master gets a kick button on each entry, including its own.
                         if (PhotonNetwork.isMasterClient)
                         {
-                            GUI.DrawTexture(rect.SumarRectas(this.rectaXPlayesList), MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.errorTick));
-                            if (GUI.Button(rect.SumarRectas(this.rectaXPlayesList), string.Empty, ConfiguracionGeneral.instance.estiloEnBlanco))
+                            GUI.DrawTexture(itemRect.SumarRectas(this.rectaXPlayesList), MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.errorTick));
+                            if (GUI.Button(itemRect.SumarRectas(this.rectaXPlayesList), string.Empty, ConfiguracionGeneral.instance.estiloEnBlanco))
                             {
-                                PhotonNetwork.CloseConnection(PhotonNetwork.playerList[num]);
+                                PhotonNetwork.CloseConnection(PhotonNetwork.playerList[iteracionListUsers]);
                             }
                         }
-                        GUI.Label(rect.SumarRectas(new Rect(-45.1f, -5.6f, -39.8f, 3f)), PhotonNetwork.playerList[num].name, "NameShop");
-                        num++;
-                        num2++;
+                        GUI.Label(itemRect.SumarRectas(new Rect(-45.1f, -5.6f, -39.8f, 3f)), PhotonNetwork.playerList[iteracionListUsers].name, "NameShop");
+                        iteracionListUsers++;
+                        contadorIcon++;
                     }
                     GUI.DrawTexture(this.buttonRectDisconnect, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.buttonAction_0));
                     GUI.Label(this.buttonRectDisconnect, "DISCONNECT", "ButtonShop");
