@@ -229,7 +229,7 @@ public class ArenaWindow : Windows
                             // This is the total delay in seconds before the master loads the
                             // arena. The notification counts down 5 seconds less (15 → 10), so
                             // players are asked to confirm before the load happens.
-                            float num = 15f;
+                            float timeToWaitPlayer = 15f;
                             if (PhotonNetwork.room.playerCount >= PhotonNetwork.room.maxPlayers)
                             {
                                 // Only the master starts the load coroutine. Other clients only
@@ -240,7 +240,7 @@ public class ArenaWindow : Windows
                                     if (!this.partidaEmpezando)
                                     {
                                         this.partidaEmpezando = true;
-                                        this.notifyWindow.SetCountDown(num - 5f);
+                                        this.notifyWindow.SetCountDown(timeToWaitPlayer - 5f);
                                         // Field 0 of the room name is the owner's username and is
                                         // used as the match title.
                                         this.notifyWindow.GenerarNotificacion("The game \"" + PhotonNetwork.room.name.Split(new char[]
@@ -248,12 +248,12 @@ public class ArenaWindow : Windows
                                             this.separadorDatosRoom
                                         })[0] + "\" will start in:\n</contador> seconds", base.gameObject, "StartGameDone", "StartGameClose", NotifyWindow.WindowType.confirmAlert, null, null);
                                         SoundManager.PlaySFX(SoundManager.Load("Start Battle"), 1f);
-                                        base.StartCoroutine(this.LoadLevelTime(num));
+                                        base.StartCoroutine(this.LoadLevelTime(timeToWaitPlayer));
                                     }
                                 }
                                 else if (!this.partidaEmpezando)
                                 {
-                                    this.notifyWindow.SetCountDown(num - 5f);
+                                    this.notifyWindow.SetCountDown(timeToWaitPlayer - 5f);
                                     this.notifyWindow.GenerarNotificacion("The game \"" + PhotonNetwork.room.name.Split(new char[]
                                     {
                                         this.separadorDatosRoom
@@ -972,12 +972,12 @@ public class ArenaWindow : Windows
     /// </summary>
     private string GetConnectingDots()
     {
-        string text = string.Empty;
-        for (int i = Mathf.FloorToInt(Time.timeSinceLevelLoad * 3f % 4f), num = 0; num < i; num++)
+        string dots = string.Empty;
+        for (int dotCount = Mathf.FloorToInt(Time.timeSinceLevelLoad * 3f % 4f), i = 0; i < dotCount; i++)
         {
-            text += " .";
+            dots += " .";
         }
-        return text;
+        return dots;
     }
 
     /// <summary>
@@ -1032,7 +1032,7 @@ public class ArenaWindow : Windows
                 })[4]);
             }
             // The mode tag is only compared and logged. A mismatch does not leave the room.
-            string text = PhotonNetwork.room.name.Split(new char[]
+            string identificador = PhotonNetwork.room.name.Split(new char[]
             {
                 this.separadorDatosRoom
             })[2];
@@ -1045,9 +1045,9 @@ public class ArenaWindow : Windows
                 this.separadorDatosRoom
             })[0], 3f, TTN.Corner.BottomRight);
             Debug.Log("OnJoinedRoom");
-            if (text != this.identificadorOnline)
+            if (identificador != this.identificadorOnline)
             {
-                Debug.LogWarning("Se ha intentado conectar una Arena de identificador pve con un identificador " + text);
+                Debug.LogWarning("Se ha intentado conectar una Arena de identificador pve con un identificador " + identificador);
             }
         }
     }
