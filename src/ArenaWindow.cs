@@ -892,7 +892,7 @@ public class ArenaWindow : Windows
 
     private void VentanaPestanias()
     {
-        int num2 = 0;
+        int contadorPestanias = 0;
         for (int i = 0; i < this.pestanias.Length; i++)
         {
             // Tab visibility rules. Index 0 (arenas) is hidden while an arena is being picked for
@@ -901,21 +901,21 @@ public class ArenaWindow : Windows
             // Visible tabs are packed left at 81 px steps.
             if ((i == 0 && !this.opcionesArena && !this.esperandoPartida) || (i == 1 && this.esperandoPartida) || (!this.esperandoPartida && !(i == 2) && !(i == 0)) || (i == 2 && (this.opcionesArena || this.esperandoPartida)))
             {
-                Rect position = new Rect(this.rectaPestanias.x + (float)(81 * num2), this.rectaPestanias.y + 15f, this.rectaPestanias.width, this.rectaPestanias.height);
+                Rect individualPestania = new Rect(this.rectaPestanias.x + (float)(81 * contadorPestanias), this.rectaPestanias.y + 15f, this.rectaPestanias.width, this.rectaPestanias.height);
                 // MyOnGUI dispatches on pestaniaSeleccionada values 0, 1 and 2, so idPestania of
                 // the configured tabs must use those same ids. Hiding a tab leaves
                 // pestaniaSeleccionada unchanged.
                 if (this.pestaniaSeleccionada == this.pestanias[i].idPestania)
                 {
-                    GUI.DrawTexture(position, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaSel));
-                    GUI.Label(position, this.pestanias[i].name, "PestaniaName");
+                    GUI.DrawTexture(individualPestania, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaSel));
+                    GUI.Label(individualPestania, this.pestanias[i].name, "PestaniaName");
                 }
                 else
                 {
-                    GUI.DrawTexture(position, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaNoSel));
-                    GUI.Label(position, this.pestanias[i].name, "PestaniaNameBlack");
+                    GUI.DrawTexture(individualPestania, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaNoSel));
+                    GUI.Label(individualPestania, this.pestanias[i].name, "PestaniaNameBlack");
                 }
-                if (GUI.Button(position, string.Empty, ConfiguracionGeneral.instance.estiloEnBlanco))
+                if (GUI.Button(individualPestania, string.Empty, ConfiguracionGeneral.instance.estiloEnBlanco))
                 {
                     SoundManager.PlaySFX(SoundManager.Load("UI Animate Hi-Pitch Appear (stereo)"), 1f);
                     // pagination_actual is shared by every paged view, so it is reset on every tab
@@ -923,7 +923,7 @@ public class ArenaWindow : Windows
                     this.pagination_actual = 0;
                     this.pestaniaSeleccionada = this.pestanias[i].idPestania;
                 }
-                num2++;
+                contadorPestanias++;
             }
         }
     }

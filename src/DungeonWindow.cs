@@ -1076,7 +1076,7 @@ public class DungeonWindow : Windows {
 
     void VentanaPestanias()
     {
-        int j = 0;
+        int contadorPestanias = 0;
 
         for (int i = 0; i < pestanias.Length; i++)
         {  
@@ -1100,22 +1100,22 @@ public class DungeonWindow : Windows {
             {
                 // Visible tabs are packed from the left at 81 px steps, so a hidden tab leaves no
                 // gap.
-                Rect newWindow = new Rect(rectaPestanias.x + 81 * j, rectaPestanias.y + 15, rectaPestanias.width, rectaPestanias.height);
+                Rect individualPestania = new Rect(rectaPestanias.x + 81 * contadorPestanias, rectaPestanias.y + 15, rectaPestanias.width, rectaPestanias.height);
 
                 if (pestaniaSeleccionada == pestanias[i].idPestania)
                 {
-                    GUI.DrawTexture(newWindow, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaSel));
+                    GUI.DrawTexture(individualPestania, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaSel));
 
-                    GUI.Label(newWindow, pestanias[i].name, "PestaniaName");
+                    GUI.Label(individualPestania, pestanias[i].name, "PestaniaName");
                 }
                 else
                 {
-                    GUI.DrawTexture(newWindow, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaNoSel));
+                    GUI.DrawTexture(individualPestania, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaNoSel));
 
-                    GUI.Label(newWindow, pestanias[i].name, "PestaniaNameBlack");
+                    GUI.Label(individualPestania, pestanias[i].name, "PestaniaNameBlack");
                 }
 
-                if (GUI.Button(newWindow, string.Empty, ConfiguracionGeneral.instance.estiloEnBlanco))
+                if (GUI.Button(individualPestania, string.Empty, ConfiguracionGeneral.instance.estiloEnBlanco))
                 {
                     SoundManager.PlaySFX(SoundManager.Load("UI Animate Hi-Pitch Appear (stereo)"));
                     // Changing tab starts the new tab on its first page.
@@ -1123,7 +1123,7 @@ public class DungeonWindow : Windows {
                     pestaniaSeleccionada = pestanias[i].idPestania;
                 }
 
-                j++;
+                contadorPestanias++;
             }
         }
 
