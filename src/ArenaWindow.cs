@@ -333,13 +333,13 @@ public class ArenaWindow : Windows
             GUI.Label(new Rect(this.rectaWindow.x + 30f, this.rectaWindow.y + 61f, 170f, 50f), "Max Players", "tituloOpcion");
             // The (int) cast truncates the slider value, so the player count snaps to whole
             // numbers from 2 to 8.
-            this.maxJugadores = (int)GUI.HorizontalSlider(new Rect(this.rectaWindow.x + 175f, this.rectaWindow.y + 63f, 175f, 49f), (float)this.maxJugadores, 2f, 8f);
+            this.maxJugadores = (int)GUI.HorizontalSlider(new Rect(this.rectaWindow.x + 175f, this.rectaWindow.y + 63f, 175f, 49f), this.maxJugadores, 2f, 8f);
             GUI.Label(new Rect(this.rectaWindow.x + 370f, this.rectaWindow.y + 61f, 150f, 50f), this.maxJugadores + " players", "tituloOpcion");
             // The game mode control is drawn disabled. Its range still follows the enum's member
             // count.
             GUI.enabled = false;
             GUI.Label(new Rect(this.rectaWindow.x + 30f, this.rectaWindow.y + 111f, 150f, 50f), "Game Mode", "tituloOpcion");
-            this.tipoArenaJuego = (ArenaWindow.TiposArenaJuegos)((int)GUI.HorizontalSlider(new Rect(this.rectaWindow.x + 175f, this.rectaWindow.y + 113f, 175f, 49f), (float)((int)this.tipoArenaJuego), 0f, (float)(Enum.GetNames(typeof(ArenaWindow.TiposArenaJuegos)).Length - 1)));
+            this.tipoArenaJuego = (ArenaWindow.TiposArenaJuegos)((int)GUI.HorizontalSlider(new Rect(this.rectaWindow.x + 175f, this.rectaWindow.y + 113f, 175f, 49f), (int)this.tipoArenaJuego, 0f, Enum.GetNames(typeof(ArenaWindow.TiposArenaJuegos)).Length - 1));
             GUI.Label(new Rect(this.rectaWindow.x + 370f, this.rectaWindow.y + 111f, 150f, 50f), string.Empty + this.tipoArenaJuego, "tituloOpcion");
             GUI.enabled = true;
         }
@@ -552,7 +552,7 @@ public class ArenaWindow : Windows
                         // Slot layout: the column is contadorIcon / 2 and the row is contadorIcon % 2,
                         // with 30 px gaps, giving 2 rows by 3 columns. Example: contadorIcon = 3 →
                         // column 1, row 1.
-                        Rect itemRect = new Rect(this.playersBackgroundRect.x + (this.playersBackgroundRect.width * (float)(contadorIcon / 2) + 30f * (float)(contadorIcon / 2)), this.playersBackgroundRect.y + (this.playersBackgroundRect.height * (float)(contadorIcon % 2) + 30f * (float)(contadorIcon % 2)), this.playersBackgroundRect.width, this.playersBackgroundRect.height);
+                        Rect itemRect = new Rect(this.playersBackgroundRect.x + (this.playersBackgroundRect.width * (contadorIcon / 2) + 30f * (contadorIcon / 2)), this.playersBackgroundRect.y + (this.playersBackgroundRect.height * (contadorIcon % 2) + 30f * (contadorIcon % 2)), this.playersBackgroundRect.width, this.playersBackgroundRect.height);
                         GUI.DrawTexture(itemRect, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.backgroundUser));
                         if (PhotonNetwork.playerList[iteracionListUsers].isMasterClient)
                         {
@@ -671,7 +671,7 @@ public class ArenaWindow : Windows
                         {
                             // Column contadorIconRoom % 2 with a 5 px gap, row contadorIconRoom / 2 with a
                             // 10 px gap. With at most 2 entries per page, both sit in one row.
-                            Rect itemRect = new Rect(this.itemBackgroundRectSpecial.x + (this.itemBackgroundRectSpecial.width * (float)(contadorIconRoom % 2) + 5f * (float)(contadorIconRoom % 2)), this.itemBackgroundRectSpecial.y + (this.itemBackgroundRectSpecial.height * (float)(contadorIconRoom / 2) + 10f * (float)(contadorIconRoom / 2)), this.itemBackgroundRectSpecial.width, this.itemBackgroundRectSpecial.height);
+                            Rect itemRect = new Rect(this.itemBackgroundRectSpecial.x + (this.itemBackgroundRectSpecial.width * (contadorIconRoom % 2) + 5f * (contadorIconRoom % 2)), this.itemBackgroundRectSpecial.y + (this.itemBackgroundRectSpecial.height * (contadorIconRoom / 2) + 10f * (contadorIconRoom / 2)), this.itemBackgroundRectSpecial.width, this.itemBackgroundRectSpecial.height);
                             GUI.DrawTexture(itemRect, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.backgroundItem));
                             // Rooms whose name lacks a numeric arena field, or whose index is
                             // outside arenas, throw here. A placeholder is drawn instead of an
@@ -901,7 +901,7 @@ public class ArenaWindow : Windows
             // Visible tabs are packed left at 81 px steps.
             if ((i == 0 && !this.opcionesArena && !this.esperandoPartida) || (i == 1 && this.esperandoPartida) || (!this.esperandoPartida && !(i == 2) && !(i == 0)) || (i == 2 && (this.opcionesArena || this.esperandoPartida)))
             {
-                Rect individualPestania = new Rect(this.rectaPestanias.x + (float)(81 * contadorPestanias), this.rectaPestanias.y + 15f, this.rectaPestanias.width, this.rectaPestanias.height);
+                Rect individualPestania = new Rect(this.rectaPestanias.x + 81 * contadorPestanias, this.rectaPestanias.y + 15f, this.rectaPestanias.width, this.rectaPestanias.height);
                 // MyOnGUI dispatches on pestaniaSeleccionada values 0, 1 and 2, so idPestania of
                 // the configured tabs must use those same ids. Hiding a tab leaves
                 // pestaniaSeleccionada unchanged.
@@ -1099,10 +1099,10 @@ public class ArenaWindow : Windows
         if (this.activeMenu)
         {
             this.procesandoNetwork = false;
-            this.arenaSeleccionada = (int)global::CRandom.Range(0f, (float)this.arenas.Length);
+            this.arenaSeleccionada = (int)global::CRandom.Range(0f, this.arenas.Length);
             // The range comes from the member count, so adding game modes widens the random pick
             // with no other change.
-            this.tipoArenaJuego = (ArenaWindow.TiposArenaJuegos)((int)global::CRandom.Range(0f, (float)Enum.GetNames(typeof(ArenaWindow.TiposArenaJuegos)).Length));
+            this.tipoArenaJuego = (ArenaWindow.TiposArenaJuegos)((int)global::CRandom.Range(0f, Enum.GetNames(typeof(ArenaWindow.TiposArenaJuegos)).Length));
             this.maxJugadores = this.arenas[this.arenaSeleccionada].maxJugadores;
             NotifyControl.instance.GenerarNotificacion(0, "Room Created: Waiting Players", 3f, TTN.Corner.BottomRight);
             PhotonNetwork.CreateRoom(string.Concat(new object[]
