@@ -74,11 +74,11 @@ public class PlayerWindow : Windows {
         // checked while it is drawn.
         if (activeMenu && !notifyWindow.activeMenu) {
             GUI.DrawTexture(rectaBakcground, mainBackground);
-            GUI.DrawTexture(rectaCampeonImage, (Texture)AdvancedGUIAtlas.instance.GetTexture(Heroes.instance.heroes[Heroes.instance.heroeSeleccionado].heroesModelos[Heroes.instance.heroeModeloSeleccionado].bigImage));
+            GUI.DrawTexture(rectaCampeonImage, AdvancedGUIAtlas.instance.GetTexture(Heroes.instance.heroes[Heroes.instance.heroeSeleccionado].heroesModelos[Heroes.instance.heroeModeloSeleccionado].bigImage));
 
             GUI.Label(rectaUsername, CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("username"), "usernameCampeon");
-            GUI.DrawTexture(rectaCoins, (Texture)MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.coinIcon));
-            GUI.DrawTexture(rectaExp, (Texture)MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.expIcon));
+            GUI.DrawTexture(rectaCoins, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.coinIcon));
+            GUI.DrawTexture(rectaExp, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.expIcon));
             GUI.Label(rectaCoins, "" + PlayerController.instance.GetPlayerCoins(), "coinsCampeonWindow");
             // At the level cap the experience label reads MAX LEVEL instead of current/required.
             if (PlayerController.instance.GetPlayerLevel() < PlayerController.maxPlayerLevel) {
@@ -92,7 +92,7 @@ public class PlayerWindow : Windows {
             // neither PVP nor PVE. Out of combat in those scenes, nothing is drawn here.
             if(!basicAtack.enCombate) {
                 if(!Application.loadedLevelName.Contains("PVP") && !Application.loadedLevelName.Contains("PVE")) {
-                    GUI.DrawTexture(buttonChangeChampion, (Texture)MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.buttonAction_0));
+                    GUI.DrawTexture(buttonChangeChampion, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.buttonAction_0));
                     GUI.Label(buttonChangeChampion, "Change Hero", "ButtonShop");
                     if(GUI.Button(buttonChangeChampion, string.Empty, ConfiguracionGeneral.instance.estiloEnBlanco)) {
                         notifyWindow.GenerarNotificacion("Are you sure you want to change your hero?", gameObject, "ConfirmChangeHero", null, NotifyWindow.WindowType.confirmAlert, null,null);
@@ -125,7 +125,7 @@ public class PlayerWindow : Windows {
             else if (pestaniaSeleccionada == 3) {
                 VentanaArmory();
             }
-            GUI.DrawTexture(boostsRect, (Texture)MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.boostBox));
+            GUI.DrawTexture(boostsRect, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.boostBox));
             GUI.Label(boostsRect, "" + PlayerController.boostExpDaysLeft + "d", "PlayerBoostText");
 
             // The three boost counters sit 50 px apart: experience, coins, then items.
@@ -172,7 +172,7 @@ public class PlayerWindow : Windows {
             if (items_in_show_details.nivelItem <= PlayerController.instance.GetPlayerLevel()) {
                 if (items_in_show_details.itemEquipable) {
                     if (items_in_show_details.equipado) {
-                        GUI.DrawTexture(buttonDetailsRect, (Texture)MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.buttonAction_0));
+                        GUI.DrawTexture(buttonDetailsRect, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.buttonAction_0));
                         GUI.Label(buttonDetailsRect, "UNEQUIP", "ButtonShop");
                         if (GUI.Button(buttonDetailsRect, string.Empty, ConfiguracionGeneral.instance.estiloEnBlanco)) {
 
@@ -182,7 +182,7 @@ public class PlayerWindow : Windows {
                         }
                     }
                     else if (!items_in_show_details.equipado) {
-                        GUI.DrawTexture(buttonDetailsRect, (Texture)MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.buttonAction_1));
+                        GUI.DrawTexture(buttonDetailsRect, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.buttonAction_1));
                         GUI.Label(buttonDetailsRect, "EQUIP", "ButtonShop");
                         if (GUI.Button(buttonDetailsRect, string.Empty, ConfiguracionGeneral.instance.estiloEnBlanco)) {
 
@@ -202,7 +202,7 @@ public class PlayerWindow : Windows {
         }
 
         // The icon position is computed from the copy before any growth below.
-        GUI.DrawTexture(HerramientasSistema.SumarRectas(size_rect_tmp, itemDetailsRect), (Texture)items_in_show_details.itemImage);
+        GUI.DrawTexture(HerramientasSistema.SumarRectas(size_rect_tmp, itemDetailsRect), items_in_show_details.itemImage);
         // Potions always show an effect line. effectNumber indexes effectsControl.effects.
         if (items_in_show_details.objetoConEfecto || items_in_show_details.itemType == ItemsControl.Items.ItemType.consumible) {
             GUI.Label(HerramientasSistema.SumarRectas(size_rect_tmp, rectaPosicionEfectoItem), "USE: " + effectsControl.effects[items_in_show_details.effectNumber].description, "effectCampeonWindow");
@@ -272,7 +272,7 @@ public class PlayerWindow : Windows {
         // The item image is drawn at 10% alpha behind the description text. Alpha is then set back
         // to 1, not to its earlier value.
         GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, 0.1f);
-        GUI.DrawTexture(size_rect_tmp, (Texture)items_in_show_details.itemImage);
+        GUI.DrawTexture(size_rect_tmp, items_in_show_details.itemImage);
         GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, 1);
         GUI.Box(size_rect_tmp, items_in_show_details.itemDescription);
     }
@@ -301,14 +301,14 @@ public class PlayerWindow : Windows {
         // The page index doubles as the skill index. Skills 2 and 3 stay hidden until the player
         // reaches their level thresholds.
         if ((pagination_actual == 2 && PlayerController.instance.GetPlayerLevel() < PlayerController.instance.bloqueoNivelHabilidadNormal) || (pagination_actual == 3 && PlayerController.instance.GetPlayerLevel() < PlayerController.instance.bloqueoNivelHabilidadUltima)) {
-            GUI.DrawTexture(imagenHabilidadRect, (Texture)MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.cuadroBloqueadoNivel));
+            GUI.DrawTexture(imagenHabilidadRect, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.cuadroBloqueadoNivel));
             GUI.Label(titleHabRect, "You need more Level", "BigNameMission");
             GUI.Box(descriptionHabRect, "To unlock this skill you need to level up and get more experience.");
         }
         else {
-            GUI.DrawTexture(imagenHabilidadRect, (Texture)MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.mi_FondoHabilidades));
-            GUI.DrawTexture(mi_rectaImage, (Texture)AdvancedGUIAtlas.instance.GetTexture(charSpec.habilidades[pagination_actual].image));
-            GUI.DrawTexture(imagenHabilidadRect, (Texture)MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.mi_MarcoHabilidades));
+            GUI.DrawTexture(imagenHabilidadRect, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.mi_FondoHabilidades));
+            GUI.DrawTexture(mi_rectaImage, AdvancedGUIAtlas.instance.GetTexture(charSpec.habilidades[pagination_actual].image));
+            GUI.DrawTexture(imagenHabilidadRect, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.mi_MarcoHabilidades));
             GUI.Label(titleHabRect, charSpec.habilidades[pagination_actual].name, "BigNameMission");
             GUI.Box(descriptionHabRect, charSpec.habilidades[pagination_actual].description);
 
@@ -324,7 +324,7 @@ public class PlayerWindow : Windows {
     private void VentanaStats() {
         GUI.Label(new Rect(rectaWindow.x + 75, rectaWindow.y + 11, 150, 50), "" + Heroes.instance.heroes[Heroes.instance.heroeSeleccionado].name + Heroes.instance.heroes[Heroes.instance.heroeSeleccionado].heroesModelos[Heroes.instance.heroeModeloSeleccionado].subName, "tituloCampeonWindow");
         GUI.Label(new Rect(rectaWindow.x + 75, rectaWindow.y + 61, 150, 50), "" + Heroes.instance.heroes[Heroes.instance.heroeSeleccionado].description, "descripcionCampeonWindow");
-        GUI.DrawTexture(new Rect(rectaWindow.x + 75, rectaWindow.y + 105, 330, 2), (Texture)CTColorPixel(new Color32(200, 200, 200, 255)));
+        GUI.DrawTexture(new Rect(rectaWindow.x + 75, rectaWindow.y + 105, 330, 2), CTColorPixel(new Color32(200, 200, 200, 255)));
 
         // Stats span three fixed pages, which matches DrawPagination(3, 1) below.
         if (pagination_actual == 0) {
@@ -372,28 +372,28 @@ public class PlayerWindow : Windows {
             GUI.Label(new Rect(rectaBakcground.x + 125, rectaBakcground.y, rectaBakcground.width, rectaBakcground.height), estadoItemsInventory, "EstadoLoading");
         }
         else {
-            GUI.DrawTexture(itemCeldas, (Texture)MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.itemCeldas));
+            GUI.DrawTexture(itemCeldas, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.itemCeldas));
             // Each page shows 15 items, starting at pagination_actual * 15. For example, page
             // index 1 shows items 15 to 29. The c counter gives the position inside the page.
             for (int i = pagination_actual * 15, c = 0; i < items_in_inventory.Length && c < 15; i++, c++) {
                 // The grid has 5 columns and 3 rows. For c = 7: column 7 % 5 = 2 and row 7 / 5 =
                 // 1, so x = itemBackgroundRect.x + 2 * (width + separadorHorizontal).
                 Rect mi_rect = new Rect(itemBackgroundRect.x + (itemBackgroundRect.width * (c % 5) + separadorHorizontal * (c % 5)), itemBackgroundRect.y + (itemBackgroundRect.height * (c / 5) + separadorVertial * (c / 5)), itemBackgroundRect.width, itemBackgroundRect.height);
-                GUI.DrawTexture(mi_rect, (Texture)items_in_inventory[i].itemImage);
+                GUI.DrawTexture(mi_rect, items_in_inventory[i].itemImage);
                 // Quantities of 100 or more draw the texture at index 10 instead of digits.
                 if (items_in_inventory[i].cantidad >= 100) {
-                    GUI.DrawTexture(HerramientasSistema.SumarRectas(mi_rect, cantidadRect), (Texture)recursosInterfaz.numerosInterfaces[10]);
+                    GUI.DrawTexture(HerramientasSistema.SumarRectas(mi_rect, cantidadRect), recursosInterfaz.numerosInterfaces[10]);
                 }
                 else if (items_in_inventory[i].cantidad >= 10) {
                     // Two digits become a tens texture and a units texture. For example, 47 draws
                     // indexes 4 and 7.
-                    GUI.DrawTexture(HerramientasSistema.SumarRectas(mi_rect, cantidadRectLeft), (Texture)recursosInterfaz.numerosInterfaces[(items_in_inventory[i].cantidad / 10)]);
-                    GUI.DrawTexture(HerramientasSistema.SumarRectas(mi_rect, cantidadRectRight), (Texture)recursosInterfaz.numerosInterfaces[(items_in_inventory[i].cantidad % 10)]);
+                    GUI.DrawTexture(HerramientasSistema.SumarRectas(mi_rect, cantidadRectLeft), recursosInterfaz.numerosInterfaces[(items_in_inventory[i].cantidad / 10)]);
+                    GUI.DrawTexture(HerramientasSistema.SumarRectas(mi_rect, cantidadRectRight), recursosInterfaz.numerosInterfaces[(items_in_inventory[i].cantidad % 10)]);
                 }
                 else {
                     // This path indexes numerosInterfaces directly, so it relies on the loader
                     // admitting only quantities above zero.
-                    GUI.DrawTexture(HerramientasSistema.SumarRectas(mi_rect, cantidadRect), (Texture)recursosInterfaz.numerosInterfaces[items_in_inventory[i].cantidad]);
+                    GUI.DrawTexture(HerramientasSistema.SumarRectas(mi_rect, cantidadRect), recursosInterfaz.numerosInterfaces[items_in_inventory[i].cantidad]);
                 }
                 if (GUI.Button(mi_rect, string.Empty, ConfiguracionGeneral.instance.estiloEnBlanco)) {
 
@@ -412,12 +412,12 @@ public class PlayerWindow : Windows {
 
     #region Ventana Armory
     public void VentanaArmory() {
-        GUI.DrawTexture(armoryBackgroundRect, (Texture)MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.armoryBackground));
+        GUI.DrawTexture(armoryBackgroundRect, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.armoryBackground));
         for (int i = 0; i < items_in_equiped.Length; i++) {
             try {
                 // Armory slots are picked by itemType - 1, so each equipped item's type value must
                 // map to a slot in itemsArmoryRects. The button below uses the same index.
-                GUI.DrawTexture(itemsArmoryRects[(int)items_in_equiped[i].itemType - 1], (Texture)items_in_equiped[i].itemImage);
+                GUI.DrawTexture(itemsArmoryRects[(int)items_in_equiped[i].itemType - 1], items_in_equiped[i].itemImage);
             }
             catch {
                 Debug.Log("Error en la armeria, item con el id " + i);
@@ -438,7 +438,7 @@ public class PlayerWindow : Windows {
 
     #region Paginaciones
     private void DrawPagination(int longitud, int itemsPorPagination) {
-        GUI.DrawTexture(rectaPagination, (Texture)MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pagination));
+        GUI.DrawTexture(rectaPagination, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pagination));
         // The page count is ((longitud - 1) / itemsPorPagination) + 1. For 31 items at 15 per page
         // that gives 30/15 + 1 = 3. For 0 items, C# integer division truncates -1/15 to 0, so the
         // count still shows 1.
@@ -599,11 +599,11 @@ public class PlayerWindow : Windows {
             // Tabs are laid out left to right, one tab width apart.
             Rect tamanioPreetiqueta = new Rect(rectaPestanias.x + rectaPestanias.width * c2, rectaPestanias.y + 15, rectaPestanias.width, rectaPestanias.height);
             if (pestaniaSeleccionada == pestanias[c].idPestania) {
-                GUI.DrawTexture(tamanioPreetiqueta, (Texture)MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaSel));
+                GUI.DrawTexture(tamanioPreetiqueta, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaSel));
                 GUI.Label(tamanioPreetiqueta, pestanias[c].name, "PestaniaName");
             }
             else {
-                GUI.DrawTexture(tamanioPreetiqueta, (Texture)MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaNoSel));
+                GUI.DrawTexture(tamanioPreetiqueta, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaNoSel));
                 GUI.Label(tamanioPreetiqueta, pestanias[c].name, "PestaniaNameBlack");
             }
             if (GUI.Button(tamanioPreetiqueta, string.Empty, ConfiguracionGeneral.instance.estiloEnBlanco)) {
