@@ -261,7 +261,7 @@ public class PlayerWindow : Windows {
             stats_concat += "+ " + items_in_show_details.velocidadMovimiento + " Movement Speed\n";
         }
 
-        if (stats_concat == string.Empty || stats_concat == "") {
+        if (stats_concat == string.Empty) {
             // With no stats to list, the description area is combined with a 102 width offset.
             size_rect_tmp = HerramientasSistema.SumarRectas(size_rect_tmp, new Rect(0, 0, 102, 0));
         }

@@ -367,7 +367,7 @@ public class Shop : Windows
 			statsText += "+ "+items_in_shop[itemInDetails].velocidadMovimiento+" Movement Speed\n";
 		}
 		
-		if(statsText == string.Empty || statsText == string.Empty)
+		if(statsText == string.Empty)
 		{
 			rectaSummed = HerramientasSistema.SumarRectas(rectaSummed,new Rect(0,0,136,0));
 		}else

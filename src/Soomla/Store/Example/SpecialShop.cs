@@ -554,7 +554,7 @@ namespace Soomla.Store.Example{
 				if(itemBuscado.velocidadMovimiento > 0)
 					informacionAdicional = informacionAdicional + "+ " + itemBuscado.velocidadMovimiento + " Movement Speed\n";
 				
-				if(informacionAdicional != string.Empty && informacionAdicional != string.Empty)
+				if(informacionAdicional != string.Empty)
 					GUI.Label(HerramientasSistema.SumarRectas(itemPos, rectaPosicionStatsItem), informacionAdicional, "spellCampeonWindow");
 			}else{
 				GUI.Label(HerramientasSistema.SumarRectas(itemPos, rectaPosicionEfectoItem), items_in_shop[itemInDetails].itemBoostEffect, "spellCampeonWindow");
