@@ -594,10 +594,10 @@ public class PlayerWindow : Windows {
     #region Función que organiza las pestañas
 
     private void VentanaPestanias() {
-        int c = 0, c2 = 0;
+        int c = 0;
         for (; c < pestanias.Length; c++) {
             // Tabs are laid out left to right, one tab width apart.
-            Rect tamanioPreetiqueta = new Rect(rectaPestanias.x + rectaPestanias.width * c2, rectaPestanias.y + 15, rectaPestanias.width, rectaPestanias.height);
+            Rect tamanioPreetiqueta = new Rect(rectaPestanias.x + rectaPestanias.width * c, rectaPestanias.y + 15, rectaPestanias.width, rectaPestanias.height);
             if (pestaniaSeleccionada == pestanias[c].idPestania) {
                 GUI.DrawTexture(tamanioPreetiqueta, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaSel));
                 GUI.Label(tamanioPreetiqueta, pestanias[c].name, "PestaniaName");
@@ -616,7 +616,6 @@ public class PlayerWindow : Windows {
                 pagination_actual = 0;
                 pestaniaSeleccionada = pestanias[c].idPestania; // poner la pestaña seleccionada, para mostras la ventana seleccionada en update
             }
-            c2++;
         }
     }
 
