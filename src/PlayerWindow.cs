@@ -597,16 +597,16 @@ public class PlayerWindow : Windows {
         int c = 0;
         for (; c < pestanias.Length; c++) {
             // Tabs are laid out left to right, one tab width apart.
-            Rect tamanioPreetiqueta = new Rect(rectaPestanias.x + rectaPestanias.width * c, rectaPestanias.y + 15, rectaPestanias.width, rectaPestanias.height);
+            Rect botonPestania = new Rect(rectaPestanias.x + rectaPestanias.width * c, rectaPestanias.y + 15, rectaPestanias.width, rectaPestanias.height);
             if (pestaniaSeleccionada == pestanias[c].idPestania) {
-                GUI.DrawTexture(tamanioPreetiqueta, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaSel));
-                GUI.Label(tamanioPreetiqueta, pestanias[c].name, "PestaniaName");
+                GUI.DrawTexture(botonPestania, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaSel));
+                GUI.Label(botonPestania, pestanias[c].name, "PestaniaName");
             }
             else {
-                GUI.DrawTexture(tamanioPreetiqueta, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaNoSel));
-                GUI.Label(tamanioPreetiqueta, pestanias[c].name, "PestaniaNameBlack");
+                GUI.DrawTexture(botonPestania, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaNoSel));
+                GUI.Label(botonPestania, pestanias[c].name, "PestaniaNameBlack");
             }
-            if (GUI.Button(tamanioPreetiqueta, string.Empty, ConfiguracionGeneral.instance.estiloEnBlanco)) {
+            if (GUI.Button(botonPestania, string.Empty, ConfiguracionGeneral.instance.estiloEnBlanco)) {
 
                 SoundManager.PlaySFX(SoundManager.Load("UI Animate Hi-Pitch Appear (stereo)"), 1);
 

@@ -851,25 +851,25 @@ namespace Soomla.Store.Example{
 			for(int i = 0; i < pestanias.Length; i++){
 				if(pestanias[i].idPestania != 4 || pestaniaSeleccionada == 4){
 					if(pestanias[i].idPestania != 5 || pestaniaSeleccionada == 5){
-						Rect creado = new Rect(rectaPestanias.x + (81*j), rectaPestanias.y + 15, rectaPestanias.width, rectaPestanias.height);
+						Rect botonPestania = new Rect(rectaPestanias.x + (81*j), rectaPestanias.y + 15, rectaPestanias.width, rectaPestanias.height);
 						if(pestaniaSeleccionada == pestanias[i].idPestania){
-							GUI.DrawTexture(creado, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaSel));
+							GUI.DrawTexture(botonPestania, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaSel));
 							if(i == 3 || i == 5){
-								GUI.Label(creado, pestanias[i].name, "PestaniaNameSpecial");
+								GUI.Label(botonPestania, pestanias[i].name, "PestaniaNameSpecial");
 							}else{
-								GUI.Label(creado, pestanias[i].name, "PestaniaName");
+								GUI.Label(botonPestania, pestanias[i].name, "PestaniaName");
 							}
 						}else{
-							GUI.DrawTexture(creado, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaNoSel));
+							GUI.DrawTexture(botonPestania, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaNoSel));
 							if(i == 3 || i == 5){
-								GUI.Label(creado, pestanias[i].name, "PestaniaNameBlackSpecial");
+								GUI.Label(botonPestania, pestanias[i].name, "PestaniaNameBlackSpecial");
 							}else{
-								GUI.Label(creado, pestanias[i].name, "PestaniaNameBlack");
+								GUI.Label(botonPestania, pestanias[i].name, "PestaniaNameBlack");
 							}
 						}
 						
 						//Con click
-						if(GUI.Button(creado, string.Empty, ConfiguracionGeneral.instance.estiloEnBlanco)){
+						if(GUI.Button(botonPestania, string.Empty, ConfiguracionGeneral.instance.estiloEnBlanco)){
 							SoundManager.PlaySFX(SoundManager.Load("UI Animate Hi-Pitch Appear (stereo)"), 1f);
 
 							//Cambiamos de estado
