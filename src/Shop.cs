@@ -384,10 +384,9 @@ public class Shop : Windows
 		GUI.Box (rectaSummed,items_in_shop[itemInDetails].itemDescription);
 
 		// prize
-		int prizeShowing = 0;
 		PrizeShow(MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.yellowButton),
 		MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.coinIcon),
-		""+items_in_shop[itemInDetails].itemPrice, prizeShowing );
+		""+items_in_shop[itemInDetails].itemPrice, 0 );
 	}
 	
 	private void PrizeShow(Texture2D boxIcon, Texture2D icon, string valueToShow, int prize)

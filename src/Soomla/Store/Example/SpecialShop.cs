@@ -457,8 +457,7 @@ namespace Soomla.Store.Example{
 			GUI.Box (descriptionSkinsRect, Heroes.instance.heroes[skinInDetailsHero].heroesModelos[skinInDetailsModel].longDescription);
 			
 			//PRECIO
-			int contador = 0;
-			PrizeShow (MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.blueButton2), MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.heroIcon), string.Empty + skinCoinPrice, contador);
+			PrizeShow (MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.blueButton2), MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.heroIcon), string.Empty + skinCoinPrice, 0);
 		}
 
 		public void VentanaDetails(){
@@ -572,8 +571,7 @@ namespace Soomla.Store.Example{
 			GUI.Box (itemPos, items_in_shop[itemInDetails].itemDescription);
 			
 			//PRECIO
-			int contador = 0;
-			PrizeShow (MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.blueButton2), MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.heroIcon), string.Empty + items_in_shop[itemInDetails].itemPrice, contador);
+			PrizeShow (MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.blueButton2), MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.heroIcon), string.Empty + items_in_shop[itemInDetails].itemPrice, 0);
 			
 		}
 
@@ -614,8 +612,7 @@ namespace Soomla.Store.Example{
 			GUI.Label(itemBackgroundRect, OfferServerInfo.instance.ofertasDelServidor[offerInDetails].name, "BigNameItemShop");
 			
 			//PRECIO
-			int contador = 0;
-			PrizeShow (MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.blueButton2), MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.heroIcon), string.Empty + OfferServerInfo.instance.ofertasDelServidor[offerInDetails].precioHeroCoins, contador);
+			PrizeShow (MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.blueButton2), MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.heroIcon), string.Empty + OfferServerInfo.instance.ofertasDelServidor[offerInDetails].precioHeroCoins, 0);
 			
 		}
 
