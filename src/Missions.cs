@@ -287,10 +287,10 @@ public class Missions : Windows {
 
    void PrizeShow(Texture2D boxIcon, Texture2D icon, string valueToShow, int prize) {
       // Slot number prize shifts the box right by separacionPrizes for each earlier prize.
-      Rect vectorA = HerramientasSistema.SumarRectas(prizesRect, new Rect(prizesRect.width + (separacionPrizes) * prize, 0, 0, 0));
-      GUI.DrawTexture(vectorA, boxIcon);
+      Rect vectorPremio = HerramientasSistema.SumarRectas(prizesRect, new Rect(prizesRect.width + (separacionPrizes) * prize, 0, 0, 0));
+      GUI.DrawTexture(vectorPremio, boxIcon);
       // The icon sits at the left edge of the box, 10 px narrower than the box height.
-      GUI.DrawTexture(new Rect(vectorA.x, vectorA.y, vectorA.height - 10f, vectorA.height), icon);
+      GUI.DrawTexture(new Rect(vectorPremio.x, vectorPremio.y, vectorPremio.height - 10f, vectorPremio.height), icon);
       GUI.Label(HerramientasSistema.SumarRectas(prizesRect, new Rect(prizesRect.width + (separacionPrizes) * prize, 0, 0, 0)), valueToShow, "PrizeText");
    }
 
