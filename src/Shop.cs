@@ -71,7 +71,7 @@ public class Shop : Windows
 	void Start ()
 	{
 		notifyWindow = transform.parent.GetComponent<NotifyWindow>();
-		recursosInterfaz = (RecursosInterfaz)transform.parent.FindChild("Recursos").GetComponent<RecursosInterfaz>();
+		recursosInterfaz = transform.parent.FindChild("Recursos").GetComponent<RecursosInterfaz>();
 		effectsControl = GameObject.Find("ControlEfectos").GetComponent<EffectsControl>();
 
 		OrdenarPestanias();
