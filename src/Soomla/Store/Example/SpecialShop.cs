@@ -249,14 +249,13 @@ namespace Soomla.Store.Example{
 		
 		public void VentanaItemsSkins(){
 			int skinVisibleCount = 0, skinVisibleCountPosition = 0;
-			int i_real = 0;
-			i_real = i_real + (pagination_actual*6);
+			int primeraSkinPagina = pagination_actual*6;
 			
 			for (int i=0; i < Heroes.instance.heroes.Length; i++) {
 				for(int j=1; j < Heroes.instance.heroes[i].heroesModelos.Length; j++){
 					if(!Heroes.instance.heroes[i].heroesModelos[j].modeloComprado && j != 0){
 
-						if(skinVisibleCount >= i_real || pagination_actual == 0){
+						if(skinVisibleCount >= primeraSkinPagina || pagination_actual == 0){
 							if(skinVisibleCountPosition < 6){
 								//Creacion de items en estanteria
 								Rect recta = new Rect(itemBackgroundRect.x + ((itemBackgroundRect.width*(skinVisibleCountPosition%2))+(separadorHorizontal*(skinVisibleCountPosition%2))),
