@@ -557,10 +557,10 @@ public class Options : Windows {
 			Transform npcsDinamicos = GameObject.Find("NPCS_Dinamicos").transform;
 			waipointManager.SetActive(true);
 			for(int i = 0; i < npcsDinamicos.childCount; i ++){
-				navMove swayspeedMover = npcsDinamicos.GetChild(i).GetComponent<navMove>();
-				swayspeedMover.enabled = true;
-				if(swayspeedMover.enabled){
-					swayspeedMover.StartMove();
+				navMove movimientoNpc = npcsDinamicos.GetChild(i).GetComponent<navMove>();
+				movimientoNpc.enabled = true;
+				if(movimientoNpc.enabled){
+					movimientoNpc.StartMove();
 				}
 				npcsDinamicos.GetChild(i).GetComponent<NavMeshAgent>().enabled = true;
 				npcsDinamicos.GetChild(i).GetComponent<NPCPatchEvents>().enabled = true;
