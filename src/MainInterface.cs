@@ -986,7 +986,7 @@ public class MainInterface : MonoBehaviour {
 					}
 
 					//Nos ponemos los notifiers por delante de estos
-					float interfazSiete = 0;
+					float desplazamientoNotificaciones = 0;
 
 					//Pintamos la cola d espera del PVP
 					if(GUIController.arenaWindow.esperandoPartida)
@@ -999,7 +999,7 @@ public class MainInterface : MonoBehaviour {
 						// shown.
 						GUI.Label(topNotifycationsRect, "(" + PhotonNetwork.room.playerCount + "/" + PhotonNetwork.room.maxPlayers + ") Arena: " + timespanTimePVP.Minutes + ":" + timespanTimePVP.Seconds.ToString("00"), "QueueInterfazTop");
 						//Aumentamos los pixeles de los notifiers para que se pongan por debajo de la cola
-						interfazSiete += 75f;
+						desplazamientoNotificaciones += 75f;
 						
 						// The counter is advanced in the GUI pass and reset only when not queued.
 						// TimeSpan.Minutes wraps each hour, so 3700 s shows "1:41".
@@ -1021,13 +1021,13 @@ public class MainInterface : MonoBehaviour {
 						//Sacamos el tiempo que llevamos en espera
 						TimeSpan timespanTimePVE = TimeSpan.FromSeconds(contadorEsperaPVE);
 						//Pintamos la cola
-						Rect rectasCuarto = topNotifycationsRect.SumarRectas(new Rect(0f, interfazSiete, 0f, 0f));
-						GUI.DrawTexture(rectasCuarto, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.matchShow));
-						GUI.Label(rectasCuarto, "(" + PhotonNetwork.room.playerCount + "/" + PhotonNetwork.room.maxPlayers + ") Dung.: " + timespanTimePVE.Minutes + ":" + timespanTimePVE.Seconds.ToString("00"), "QueueInterfazTop");
+						Rect rectaColaPVE = topNotifycationsRect.SumarRectas(new Rect(0f, desplazamientoNotificaciones, 0f, 0f));
+						GUI.DrawTexture(rectaColaPVE, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.matchShow));
+						GUI.Label(rectaColaPVE, "(" + PhotonNetwork.room.playerCount + "/" + PhotonNetwork.room.maxPlayers + ") Dung.: " + timespanTimePVE.Minutes + ":" + timespanTimePVE.Seconds.ToString("00"), "QueueInterfazTop");
 						
 						contadorEsperaPVE += 1f * Time.deltaTime;
 						
-						if(GUI.Button(rectasCuarto, "", ConfiguracionGeneral.instance.estiloEnBlanco))
+						if(GUI.Button(rectaColaPVE, "", ConfiguracionGeneral.instance.estiloEnBlanco))
 						{
 							GUIController.dungeonWindow.ActiveMenu();
 						}
@@ -1040,12 +1040,12 @@ public class MainInterface : MonoBehaviour {
 
 					if(Application.loadedLevelName.Contains("PVE"))
 					{
-						interfazSiete += 55f;
-						Rect rectasCuarto = topNotifycationsRect.SumarRectas(new Rect(50f, interfazSiete, -50f, -15f));
+						desplazamientoNotificaciones += 55f;
+						Rect rectaSalirMazmorra = topNotifycationsRect.SumarRectas(new Rect(50f, desplazamientoNotificaciones, -50f, -15f));
 						
-						GUI.DrawTexture(rectasCuarto, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.exitDungeon));
+						GUI.DrawTexture(rectaSalirMazmorra, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.exitDungeon));
 						
-						if(GUI.Button(rectasCuarto, "", ConfiguracionGeneral.instance.estiloEnBlanco))
+						if(GUI.Button(rectaSalirMazmorra, "", ConfiguracionGeneral.instance.estiloEnBlanco))
 						{
 							// The confirm alert calls ExitDungeon by name through notifyWindow, so
 							// renaming that method breaks the button.
