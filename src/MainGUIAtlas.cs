@@ -5,9 +5,9 @@ using System.Collections.Generic;
 
 public class MainGUIAtlas : MonoBehaviour {
     /// <summary>
-    /// Each value is an index into atlas. ConvertSkins reads raw indices 85 to 99 and 106, which
-    /// match boxShadow through pn_toggleOnH and notifyBackground, so reordering the enum or the
-    /// array breaks the skins.
+    /// Each value is an index into atlas, so the order of the inspector array must follow this
+    /// enum. ConvertSkins reads boxShadow through pn_toggleOnH and notifyBackground by these
+    /// names.
     /// </summary>
     public enum AtlasNames {
 		WindowStandart_background_0  =0,
@@ -182,86 +182,86 @@ public class MainGUIAtlas : MonoBehaviour {
 	void ConvertSkins(){
 
 		//Asignamos los valores del Skin configurado en el menú Principal y satursamos la estetica general del juego a través del SKIN define
-		skinToConvert.box.normal.background = atlas[85].texture;
-		skinToConvert.button.normal.background = atlas[85].texture; 
+		skinToConvert.box.normal.background = atlas[(int)AtlasNames.boxShadow].texture;
+		skinToConvert.button.normal.background = atlas[(int)AtlasNames.boxShadow].texture; 
 
 		// Index 86 is backToggle for the off states, and 87 is frontToggle for pressed and on
 		// states.
-		skinToConvert.toggle.normal.background = atlas[86].texture; 
-		skinToConvert.toggle.hover.background = atlas[86].texture; 
-		skinToConvert.toggle.active.background = atlas[87].texture;
-		skinToConvert.toggle.onNormal.background = atlas[87].texture;
-		skinToConvert.toggle.onHover.background = atlas[87].texture; 
-		skinToConvert.toggle.onActive.background = atlas[87].texture;
+		skinToConvert.toggle.normal.background = atlas[(int)AtlasNames.backToggle].texture; 
+		skinToConvert.toggle.hover.background = atlas[(int)AtlasNames.backToggle].texture; 
+		skinToConvert.toggle.active.background = atlas[(int)AtlasNames.frontToggle].texture;
+		skinToConvert.toggle.onNormal.background = atlas[(int)AtlasNames.frontToggle].texture;
+		skinToConvert.toggle.onHover.background = atlas[(int)AtlasNames.frontToggle].texture; 
+		skinToConvert.toggle.onActive.background = atlas[(int)AtlasNames.frontToggle].texture;
 
 		// Index 88 is barBackground for the slider track, and 89 is barProgress for the thumb in
 		// every state.
-		skinToConvert.horizontalSlider.normal.background = atlas[88].texture;
-		skinToConvert.horizontalSliderThumb.normal.background = atlas[89].texture;
-		skinToConvert.horizontalSliderThumb.hover.background = atlas[89].texture;
-		skinToConvert.horizontalSliderThumb.active.background = atlas[89].texture;
-		skinToConvert.horizontalSliderThumb.focused.background = atlas[89].texture;
+		skinToConvert.horizontalSlider.normal.background = atlas[(int)AtlasNames.barBackground].texture;
+		skinToConvert.horizontalSliderThumb.normal.background = atlas[(int)AtlasNames.barProgress].texture;
+		skinToConvert.horizontalSliderThumb.hover.background = atlas[(int)AtlasNames.barProgress].texture;
+		skinToConvert.horizontalSliderThumb.active.background = atlas[(int)AtlasNames.barProgress].texture;
+		skinToConvert.horizontalSliderThumb.focused.background = atlas[(int)AtlasNames.barProgress].texture;
 
 		// The skin must contain a custom style with exactly this name.
-		skinToConvert.GetStyle("effectCampeonWindow").normal.background = atlas[85].texture;
+		skinToConvert.GetStyle("effectCampeonWindow").normal.background = atlas[(int)AtlasNames.boxShadow].texture;
 		
 
 		//Asignamos los valores del Skin configurado en el menú Principal y satursamos la estetica general del juego a través del SKIN define
 
 		//Parte del loginSkin, estilo que utilizaremos en LoginPhoton, RegisterMenu y CreateHero
-		skinPhotonToConvert.button.normal.background = atlas[90].texture;
-		skinPhotonToConvert.button.hover.background = atlas[91].texture;
-		skinPhotonToConvert.button.active.background = atlas[92].texture;
-		skinPhotonToConvert.button.onNormal.background = atlas[91].texture;
-		skinPhotonToConvert.button.onHover.background = atlas[91].texture;
-		skinPhotonToConvert.button.onActive.background = atlas[92].texture;
+		skinPhotonToConvert.button.normal.background = atlas[(int)AtlasNames.boxBright].texture;
+		skinPhotonToConvert.button.hover.background = atlas[(int)AtlasNames.boxOrange].texture;
+		skinPhotonToConvert.button.active.background = atlas[(int)AtlasNames.boxOrangeRed].texture;
+		skinPhotonToConvert.button.onNormal.background = atlas[(int)AtlasNames.boxOrange].texture;
+		skinPhotonToConvert.button.onHover.background = atlas[(int)AtlasNames.boxOrange].texture;
+		skinPhotonToConvert.button.onActive.background = atlas[(int)AtlasNames.boxOrangeRed].texture;
 
 		// Indices 96 to 99 are pn_toggle, pn_toggleH, pn_toggleOn and pn_toggleOnH; the H variants
 		// are used only for hover.
-		skinPhotonToConvert.toggle.normal.background = atlas[96].texture;
-		skinPhotonToConvert.toggle.hover.background = atlas[97].texture;
-		skinPhotonToConvert.toggle.active.background = atlas[96].texture;
-		skinPhotonToConvert.toggle.onNormal.background = atlas[98].texture;
-		skinPhotonToConvert.toggle.onHover.background = atlas[99].texture;
-		skinPhotonToConvert.toggle.onActive.background = atlas[98].texture;
+		skinPhotonToConvert.toggle.normal.background = atlas[(int)AtlasNames.pn_toggle].texture;
+		skinPhotonToConvert.toggle.hover.background = atlas[(int)AtlasNames.pn_toggleH].texture;
+		skinPhotonToConvert.toggle.active.background = atlas[(int)AtlasNames.pn_toggle].texture;
+		skinPhotonToConvert.toggle.onNormal.background = atlas[(int)AtlasNames.pn_toggleOn].texture;
+		skinPhotonToConvert.toggle.onHover.background = atlas[(int)AtlasNames.pn_toggleOnH].texture;
+		skinPhotonToConvert.toggle.onActive.background = atlas[(int)AtlasNames.pn_toggleOn].texture;
 
 		// Index 93 boxText and 94 boxTextHover back the text inputs, and 95 roundedBox backs
 		// windows.
-		skinPhotonToConvert.textField.normal.background = atlas[93].texture;
-		skinPhotonToConvert.textField.hover.background = atlas[94].texture;
-		skinPhotonToConvert.textArea.normal.background = atlas[93].texture;
-		skinPhotonToConvert.textArea.hover.background = atlas[94].texture;
-		skinPhotonToConvert.window.normal.background = atlas[95].texture;
+		skinPhotonToConvert.textField.normal.background = atlas[(int)AtlasNames.boxText].texture;
+		skinPhotonToConvert.textField.hover.background = atlas[(int)AtlasNames.boxTextHover].texture;
+		skinPhotonToConvert.textArea.normal.background = atlas[(int)AtlasNames.boxText].texture;
+		skinPhotonToConvert.textArea.hover.background = atlas[(int)AtlasNames.boxTextHover].texture;
+		skinPhotonToConvert.window.normal.background = atlas[(int)AtlasNames.roundedBox].texture;
 
 		// Slider and scrollbar tracks reuse the text-field pair 93 and 94, and their thumbs reuse
 		// the button set 90 to 92.
-		skinPhotonToConvert.horizontalSlider.normal.background = atlas[93].texture;
-		skinPhotonToConvert.horizontalSlider.hover.background = atlas[94].texture;
-		skinPhotonToConvert.horizontalSliderThumb.normal.background = atlas[90].texture;
-		skinPhotonToConvert.horizontalSliderThumb.hover.background = atlas[91].texture;
-		skinPhotonToConvert.horizontalSliderThumb.active.background = atlas[92].texture;
+		skinPhotonToConvert.horizontalSlider.normal.background = atlas[(int)AtlasNames.boxText].texture;
+		skinPhotonToConvert.horizontalSlider.hover.background = atlas[(int)AtlasNames.boxTextHover].texture;
+		skinPhotonToConvert.horizontalSliderThumb.normal.background = atlas[(int)AtlasNames.boxBright].texture;
+		skinPhotonToConvert.horizontalSliderThumb.hover.background = atlas[(int)AtlasNames.boxOrange].texture;
+		skinPhotonToConvert.horizontalSliderThumb.active.background = atlas[(int)AtlasNames.boxOrangeRed].texture;
 
-		skinPhotonToConvert.verticalSlider.normal.background = atlas[93].texture;
-		skinPhotonToConvert.verticalSlider.hover.background = atlas[94].texture;
-		skinPhotonToConvert.verticalSliderThumb.normal.background = atlas[90].texture;
-		skinPhotonToConvert.verticalSliderThumb.hover.background = atlas[91].texture;
-		skinPhotonToConvert.verticalSliderThumb.active.background = atlas[92].texture;
+		skinPhotonToConvert.verticalSlider.normal.background = atlas[(int)AtlasNames.boxText].texture;
+		skinPhotonToConvert.verticalSlider.hover.background = atlas[(int)AtlasNames.boxTextHover].texture;
+		skinPhotonToConvert.verticalSliderThumb.normal.background = atlas[(int)AtlasNames.boxBright].texture;
+		skinPhotonToConvert.verticalSliderThumb.hover.background = atlas[(int)AtlasNames.boxOrange].texture;
+		skinPhotonToConvert.verticalSliderThumb.active.background = atlas[(int)AtlasNames.boxOrangeRed].texture;
 
-		skinPhotonToConvert.horizontalScrollbar.normal.background = atlas[93].texture;
-		skinPhotonToConvert.horizontalScrollbar.hover.background = atlas[94].texture;
-		skinPhotonToConvert.horizontalScrollbarThumb.normal.background = atlas[90].texture;
-		skinPhotonToConvert.horizontalScrollbarThumb.hover.background = atlas[91].texture;
-		skinPhotonToConvert.horizontalScrollbarThumb.active.background = atlas[92].texture;
+		skinPhotonToConvert.horizontalScrollbar.normal.background = atlas[(int)AtlasNames.boxText].texture;
+		skinPhotonToConvert.horizontalScrollbar.hover.background = atlas[(int)AtlasNames.boxTextHover].texture;
+		skinPhotonToConvert.horizontalScrollbarThumb.normal.background = atlas[(int)AtlasNames.boxBright].texture;
+		skinPhotonToConvert.horizontalScrollbarThumb.hover.background = atlas[(int)AtlasNames.boxOrange].texture;
+		skinPhotonToConvert.horizontalScrollbarThumb.active.background = atlas[(int)AtlasNames.boxOrangeRed].texture;
 
-		skinPhotonToConvert.verticalScrollbar.normal.background = atlas[93].texture;
-		skinPhotonToConvert.verticalScrollbar.hover.background = atlas[94].texture;
-		skinPhotonToConvert.verticalScrollbarThumb.normal.background = atlas[90].texture;
-		skinPhotonToConvert.verticalScrollbarThumb.hover.background = atlas[91].texture;
-		skinPhotonToConvert.verticalScrollbarThumb.active.background = atlas[92].texture;
+		skinPhotonToConvert.verticalScrollbar.normal.background = atlas[(int)AtlasNames.boxText].texture;
+		skinPhotonToConvert.verticalScrollbar.hover.background = atlas[(int)AtlasNames.boxTextHover].texture;
+		skinPhotonToConvert.verticalScrollbarThumb.normal.background = atlas[(int)AtlasNames.boxBright].texture;
+		skinPhotonToConvert.verticalScrollbarThumb.hover.background = atlas[(int)AtlasNames.boxOrange].texture;
+		skinPhotonToConvert.verticalScrollbarThumb.active.background = atlas[(int)AtlasNames.boxOrangeRed].texture;
 
 
 		// Index 106 is notifyBackground, used by the notification skin.
-		TTNotify.box.normal.background = atlas[106].texture;
+		TTNotify.box.normal.background = atlas[(int)AtlasNames.notifyBackground].texture;
 	}
 	
 }
