@@ -83,31 +83,31 @@ public class CharEffects : MonoBehaviour {
 
     public void GenerarEfecto(EffectsControl.Effects efecto, int nivelJugador, float ataque, float poderHechizos, float golpeCritico)
     {
-        int a = -1;
+        int huecoLibre = -1;
         // There is no break, so the highest free index wins. A slot is free when it is empty or
         // holds an inactive effect, which is then overwritten.
         for (int i = 0; i < effects.Length; i++)
         {
             if (effects[i] == null)
             {
-                a=i;
+                huecoLibre=i;
             }
             else if (effects[i] != null && !effects[i].activado)
             {
-                a=i;
+                huecoLibre=i;
             }
         }
-        if (a >= 0)
+        if (huecoLibre >= 0)
         {
             // The copy shares the template's effectsControl array. The caster's level and stats
             // are stored on the copy, not on the template.
-            effects[a] = effectsControl.Clone(efecto);
-            effects[a].nivelJugador = nivelJugador;
-            effects[a].ataque = ataque;
-            effects[a].poderHechizos = poderHechizos;
-            effects[a].golpeCritico = golpeCritico;
-            controlEfectos[a] = new ControlEfectos();
-            a++;
+            effects[huecoLibre] = effectsControl.Clone(efecto);
+            effects[huecoLibre].nivelJugador = nivelJugador;
+            effects[huecoLibre].ataque = ataque;
+            effects[huecoLibre].poderHechizos = poderHechizos;
+            effects[huecoLibre].golpeCritico = golpeCritico;
+            controlEfectos[huecoLibre] = new ControlEfectos();
+            huecoLibre++;
         }
         else
         {
