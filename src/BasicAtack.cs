@@ -157,9 +157,9 @@ public class BasicAtack : MonoBehaviour {
 
 			// The hit is critical when the roll is at or below golpeCritico. With golpeCritico 25,
 			// any roll up to 25 is critical.
-			float criticoDamage = CRandom.Range(0,100);
+			float tiradaCritico = CRandom.Range(0,100);
 			float criticoFinal = 0;
-			if(criticoDamage <= charSpec.golpeCritico){
+			if(tiradaCritico <= charSpec.golpeCritico){
 				// DamageReceived receives 100 as the critical value for a critical hit and 0 for a
 				// normal hit.
 				criticoFinal = 100;
