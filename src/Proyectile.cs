@@ -46,10 +46,10 @@ public class Proyectile : Photon.MonoBehaviour {
 				// Only the owner removes the networked object; other clients and offline play
 				// destroy it locally.
 				if(GameLogic.connected && photonView.isMine){
-					DestroyItem();
+					InvocarImpacto();
 					PhotonNetwork.Destroy(gameObject);			
 				}else{
-					DestroyItem();
+					InvocarImpacto();
 					Destroy(gameObject);	
 				} // BEST OPTION FOR ENEMY MELEE PROYECTILE
 				
@@ -71,7 +71,7 @@ public class Proyectile : Photon.MonoBehaviour {
 		}
 	}
 
-	void DestroyItem(){
+	void InvocarImpacto(){
 		if(impactEffect != null){
 			// Online, only the owner spawns the networked impact, which reaches every client.
 			if(GameLogic.connected){
