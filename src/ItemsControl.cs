@@ -522,16 +522,16 @@ public class ItemsControl : MonoBehaviour {
 		}
 	}
 
-	private void CampoVacioError(string campo, string text, int id){
-		if( text == string.Empty || text == null || text.Equals(string.Empty)){
+	private void CampoVacioError(string campo, string valor, int id){
+		if( valor == string.Empty || valor == null || valor.Equals(string.Empty)){
 			Debug.LogWarning("El campo \""+campo+"\" con id "+id+" de Items esta vacio, y este es obligatorio");
 		}
 	}
 	/// <summary>
 	/// Negative numbers count as empty because unset fields default to -1.
 	/// </summary>
-	private void CampoVacioError(string campo, int cantidad, int id){
-		if( cantidad < 0){
+	private void CampoVacioError(string campo, int valor, int id){
+		if( valor < 0){
 			Debug.LogWarning("El campo \""+campo+"\" con id "+id+" de Items esta vacio, y este es obligatorio");
 		}
 	}
