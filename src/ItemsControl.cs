@@ -94,7 +94,7 @@ public class ItemsControl : MonoBehaviour {
 				int idItem = UpdaterBD.instance.LimpiarIDUnico (individualIdText.Split (ControlBD.instance.separadorNormal) [0]);
 				// datos[0] is the count and datos[1] the equipped flag, in the order UpdateValue
 				// writes them.
-				string[] datos = individualIdText.Split (ControlBD.instance.separadorNormal) [1].ToString ().Split (ControlBD.instance.sepD);
+				string[] datos = individualIdText.Split (ControlBD.instance.separadorNormal) [1].Split (ControlBD.instance.sepD);
 				// The cleaned id is used directly as the array index, so items[n] must hold the
 				// item whose idUnico is n.
 				items [idItem].cantidad = int.Parse (datos [0]);
