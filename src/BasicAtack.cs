@@ -275,8 +275,7 @@ public class BasicAtack : MonoBehaviour {
 			localValues.golpeCritico = charSpec.golpeCritico;
 			localValues.objetoInvocador = charInvo.mainPlayer;
 
-			Proyectile proyectileStats = proyectilInvocada.GetComponent<Proyectile>();
-			proyectileStats.objetivo = objetivo;
+			proyectilInvocada.GetComponent<Proyectile>().objetivo = objetivo;
 			
 
 		}
