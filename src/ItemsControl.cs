@@ -94,7 +94,7 @@ public class ItemsControl : MonoBehaviour {
 				int idItem = UpdaterBD.instance.LimpiarIDUnico (individualIdText.Split (ControlBD.instance.separadorNormal) [0]);
 				// datos[0] is the count and datos[1] the equipped flag, in the order UpdateValue
 				// writes them.
-				string[] datos = individualIdText.Split (ControlBD.instance.separadorNormal) [1].ToString ().Split (ControlBD.instance.sepD);
+				string[] datos = individualIdText.Split (ControlBD.instance.separadorNormal) [1].Split (ControlBD.instance.sepD);
 				// The cleaned id is used directly as the array index, so items[n] must hold the
 				// item whose idUnico is n.
 				items [idItem].cantidad = int.Parse (datos [0]);
@@ -522,16 +522,16 @@ public class ItemsControl : MonoBehaviour {
 		}
 	}
 
-	private void CampoVacioError(string campo, string text, int id){
-		if( text == string.Empty || text == null || text.Equals(string.Empty)){
+	private void CampoVacioError(string campo, string valor, int id){
+		if( valor == string.Empty || valor == null || valor.Equals(string.Empty)){
 			Debug.LogWarning("El campo \""+campo+"\" con id "+id+" de Items esta vacio, y este es obligatorio");
 		}
 	}
 	/// <summary>
 	/// Negative numbers count as empty because unset fields default to -1.
 	/// </summary>
-	private void CampoVacioError(string campo, int cantidad, int id){
-		if( cantidad < 0){
+	private void CampoVacioError(string campo, int valor, int id){
+		if( valor < 0){
 			Debug.LogWarning("El campo \""+campo+"\" con id "+id+" de Items esta vacio, y este es obligatorio");
 		}
 	}

@@ -71,7 +71,7 @@ public class Shop : Windows
 	void Start ()
 	{
 		notifyWindow = transform.parent.GetComponent<NotifyWindow>();
-		recursosInterfaz = (RecursosInterfaz)transform.parent.FindChild("Recursos").GetComponent<RecursosInterfaz>();
+		recursosInterfaz = transform.parent.FindChild("Recursos").GetComponent<RecursosInterfaz>();
 		effectsControl = GameObject.Find("ControlEfectos").GetComponent<EffectsControl>();
 
 		OrdenarPestanias();
@@ -367,7 +367,7 @@ public class Shop : Windows
 			statsText += "+ "+items_in_shop[itemInDetails].velocidadMovimiento+" Movement Speed\n";
 		}
 		
-		if(statsText == string.Empty || statsText == string.Empty)
+		if(statsText == string.Empty)
 		{
 			rectaSummed = HerramientasSistema.SumarRectas(rectaSummed,new Rect(0,0,136,0));
 		}else
@@ -384,10 +384,9 @@ public class Shop : Windows
 		GUI.Box (rectaSummed,items_in_shop[itemInDetails].itemDescription);
 
 		// prize
-		int prizeShowing = 0;
 		PrizeShow(MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.yellowButton),
 		MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.coinIcon),
-		""+items_in_shop[itemInDetails].itemPrice, prizeShowing );
+		""+items_in_shop[itemInDetails].itemPrice, 0 );
 	}
 	
 	private void PrizeShow(Texture2D boxIcon, Texture2D icon, string valueToShow, int prize)

@@ -249,14 +249,13 @@ namespace Soomla.Store.Example{
 		
 		public void VentanaItemsSkins(){
 			int skinVisibleCount = 0, skinVisibleCountPosition = 0;
-			int i_real = 0;
-			i_real = i_real + (pagination_actual*6);
+			int primeraSkinPagina = pagination_actual*6;
 			
 			for (int i=0; i < Heroes.instance.heroes.Length; i++) {
 				for(int j=1; j < Heroes.instance.heroes[i].heroesModelos.Length; j++){
 					if(!Heroes.instance.heroes[i].heroesModelos[j].modeloComprado && j != 0){
 
-						if(skinVisibleCount >= i_real || pagination_actual == 0){
+						if(skinVisibleCount >= primeraSkinPagina || pagination_actual == 0){
 							if(skinVisibleCountPosition < 6){
 								//Creacion de items en estanteria
 								Rect recta = new Rect(itemBackgroundRect.x + ((itemBackgroundRect.width*(skinVisibleCountPosition%2))+(separadorHorizontal*(skinVisibleCountPosition%2))),
@@ -457,8 +456,7 @@ namespace Soomla.Store.Example{
 			GUI.Box (descriptionSkinsRect, Heroes.instance.heroes[skinInDetailsHero].heroesModelos[skinInDetailsModel].longDescription);
 			
 			//PRECIO
-			int contador = 0;
-			PrizeShow (MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.blueButton2), MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.heroIcon), string.Empty + skinCoinPrice, contador);
+			PrizeShow (MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.blueButton2), MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.heroIcon), string.Empty + skinCoinPrice, 0);
 		}
 
 		public void VentanaDetails(){
@@ -554,7 +552,7 @@ namespace Soomla.Store.Example{
 				if(itemBuscado.velocidadMovimiento > 0)
 					informacionAdicional = informacionAdicional + "+ " + itemBuscado.velocidadMovimiento + " Movement Speed\n";
 				
-				if(informacionAdicional != string.Empty && informacionAdicional != string.Empty)
+				if(informacionAdicional != string.Empty)
 					GUI.Label(HerramientasSistema.SumarRectas(itemPos, rectaPosicionStatsItem), informacionAdicional, "spellCampeonWindow");
 			}else{
 				GUI.Label(HerramientasSistema.SumarRectas(itemPos, rectaPosicionEfectoItem), items_in_shop[itemInDetails].itemBoostEffect, "spellCampeonWindow");
@@ -572,8 +570,7 @@ namespace Soomla.Store.Example{
 			GUI.Box (itemPos, items_in_shop[itemInDetails].itemDescription);
 			
 			//PRECIO
-			int contador = 0;
-			PrizeShow (MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.blueButton2), MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.heroIcon), string.Empty + items_in_shop[itemInDetails].itemPrice, contador);
+			PrizeShow (MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.blueButton2), MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.heroIcon), string.Empty + items_in_shop[itemInDetails].itemPrice, 0);
 			
 		}
 
@@ -614,8 +611,7 @@ namespace Soomla.Store.Example{
 			GUI.Label(itemBackgroundRect, OfferServerInfo.instance.ofertasDelServidor[offerInDetails].name, "BigNameItemShop");
 			
 			//PRECIO
-			int contador = 0;
-			PrizeShow (MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.blueButton2), MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.heroIcon), string.Empty + OfferServerInfo.instance.ofertasDelServidor[offerInDetails].precioHeroCoins, contador);
+			PrizeShow (MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.blueButton2), MainGUIAtlas.instance.GetTexture (MainGUIAtlas.AtlasNames.heroIcon), string.Empty + OfferServerInfo.instance.ofertasDelServidor[offerInDetails].precioHeroCoins, 0);
 			
 		}
 
@@ -851,25 +847,25 @@ namespace Soomla.Store.Example{
 			for(int i = 0; i < pestanias.Length; i++){
 				if(pestanias[i].idPestania != 4 || pestaniaSeleccionada == 4){
 					if(pestanias[i].idPestania != 5 || pestaniaSeleccionada == 5){
-						Rect creado = new Rect(rectaPestanias.x + (81*j), rectaPestanias.y + 15, rectaPestanias.width, rectaPestanias.height);
+						Rect botonPestania = new Rect(rectaPestanias.x + (81*j), rectaPestanias.y + 15, rectaPestanias.width, rectaPestanias.height);
 						if(pestaniaSeleccionada == pestanias[i].idPestania){
-							GUI.DrawTexture(creado, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaSel));
+							GUI.DrawTexture(botonPestania, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaSel));
 							if(i == 3 || i == 5){
-								GUI.Label(creado, pestanias[i].name, "PestaniaNameSpecial");
+								GUI.Label(botonPestania, pestanias[i].name, "PestaniaNameSpecial");
 							}else{
-								GUI.Label(creado, pestanias[i].name, "PestaniaName");
+								GUI.Label(botonPestania, pestanias[i].name, "PestaniaName");
 							}
 						}else{
-							GUI.DrawTexture(creado, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaNoSel));
+							GUI.DrawTexture(botonPestania, MainGUIAtlas.instance.GetTexture(MainGUIAtlas.AtlasNames.WindowStandart_pestaniaNoSel));
 							if(i == 3 || i == 5){
-								GUI.Label(creado, pestanias[i].name, "PestaniaNameBlackSpecial");
+								GUI.Label(botonPestania, pestanias[i].name, "PestaniaNameBlackSpecial");
 							}else{
-								GUI.Label(creado, pestanias[i].name, "PestaniaNameBlack");
+								GUI.Label(botonPestania, pestanias[i].name, "PestaniaNameBlack");
 							}
 						}
 						
 						//Con click
-						if(GUI.Button(creado, string.Empty, ConfiguracionGeneral.instance.estiloEnBlanco)){
+						if(GUI.Button(botonPestania, string.Empty, ConfiguracionGeneral.instance.estiloEnBlanco)){
 							SoundManager.PlaySFX(SoundManager.Load("UI Animate Hi-Pitch Appear (stereo)"), 1f);
 
 							//Cambiamos de estado
