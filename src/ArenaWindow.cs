@@ -1099,10 +1099,10 @@ public class ArenaWindow : Windows
         if (this.activeMenu)
         {
             this.procesandoNetwork = false;
-            this.arenaSeleccionada = (int)global::CRandom.Range(0f, this.arenas.Length);
+            this.arenaSeleccionada = (int)CRandom.Range(0f, this.arenas.Length);
             // The range comes from the member count, so adding game modes widens the random pick
             // with no other change.
-            this.tipoArenaJuego = (ArenaWindow.TiposArenaJuegos)((int)global::CRandom.Range(0f, Enum.GetNames(typeof(ArenaWindow.TiposArenaJuegos)).Length));
+            this.tipoArenaJuego = (ArenaWindow.TiposArenaJuegos)((int)CRandom.Range(0f, Enum.GetNames(typeof(ArenaWindow.TiposArenaJuegos)).Length));
             this.maxJugadores = this.arenas[this.arenaSeleccionada].maxJugadores;
             NotifyControl.instance.GenerarNotificacion(0, "Room Created: Waiting Players", 3f, TTN.Corner.BottomRight);
             PhotonNetwork.CreateRoom(string.Concat(new object[]
